@@ -1,0 +1,78 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.UI;
+using DG.Tweening;
+using UnityEngine.Advertisements;
+
+public class Sales : MonoBehaviour {
+
+	public Text hints;
+	public Text more;
+	public Text Moneynow;
+	public Text Moneylast;
+
+	private string[] off=new string[]{"10%","20%","20%","25%"};
+	private int[] hstr=new int[]{45,125,200,550};
+	private float[] jstr=new float[]{3.49f,7.99f,11.99f,29.99f};
+	private float[] jlstr=new float[]{3.99f,9.99f,14.99f,39.99f};
+	public static bool salesflag;
+	public float scal=1;
+
+	private static int num=0;
+	// Use this for initialization
+	void Start () {
+		// A static num keeps the tier chosen by random() across scene loads; the stored value is
+		// read only while num is 0.
+		if (num == 0) {
+			num = PlayerPrefs.GetInt ("sales");
+		}
+		Debug.Log (num);
+		// num must be 1-4 here. A stored 0 (no random() yet) would index -1.
+		string n1=jstr[num-1].ToString();
+		string n2=jlstr[num-1].ToString();
+		if(num==1&&ReadPuzzle.isindia){
+			n1="1.99";
+			n2="2.99";
+		}
+
+		more.text=off[num-1];
+		hints.text="x "+hstr[num-1].ToString();
+		Moneynow.text=string.Format("Now Only  $<color=#FFFF33>{0}</color> !!",n1);
+		Moneylast.text="$"+n2;
+	}
+	public static void random(){
+		num=UnityEngine.Random.Range(1,5);
+		PlayerPrefs.SetInt ("sales", num);
+	}
+	public void Doaction(bool n){
+		if (n == true) {
+			DialogAnimationTool.Show(transform,scal);
+		} else {
+			DialogAnimationTool.Hide(transform);
+		}
+	}
+
+	//购买
+	public void buy(){
+		ShareClass.Pause = true;
+		// Product IDs 6-9 match the four tiers, as in Offsales.
+		int n=num+5;
+		PlaySound.Psound.playsound (0);
+		UnityInAppsIntegration.Appcoin = hstr [num - 1];
+		UnityInAppsIntegration.THIS.BuyProductID(n);
+		StartCoroutine (ator());
+	}
+
+	//返回上一层
+	public void back(){
+		PlaySound.Psound.playsound (0);
+		StartCoroutine (ator());
+	}
+
+	IEnumerator ator(){
+		Doaction(false);
+		yield return new WaitForSeconds (0.3f);
+		// Clears the special-panel flag after the hide animation's 0.3s.
+		SpecialPanl.Spflag=false;
+	}
+}
