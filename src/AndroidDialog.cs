@@ -1,6 +1,8 @@
 using System;
 using UnityEngine;
 
+public enum DialogResult { OK, NO, NEUTRAL }
+
 public class AndroidDialog : MonoBehaviour {
     private static Action<DialogResult> hm;
     /// <summary>

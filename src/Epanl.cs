@@ -7,7 +7,6 @@ using UnityEngine.SceneManagement;
 using KHD;
 using DG.Tweening;
 using DeadMosquito.AndroidGoodies;
-using MLife.Caches;
 using System.Collections.Generic;
 
 

@@ -4,7 +4,6 @@ using UnityEngine.SceneManagement;
 using DG.Tweening;
 using TORVONO;
 using UnityEngine.UI;
-using UnityEngine.Advertisements;
 using DeadMosquito.AndroidGoodies;
 
 public class GameData : MonoBehaviour {

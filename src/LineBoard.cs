@@ -1,6 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 
+public delegate void OnTouchUp();
+
 /// <summary>
 /// Draws the line that follows the drag and the lines that stay on found answers.
 /// </summary>

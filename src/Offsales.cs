@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using DG.Tweening;
-using UnityEngine.Advertisements;
-using CharlesLib.SpecialEvent;
 using TORVONO;
 
 public class Offsales : MonoBehaviour {

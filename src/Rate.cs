@@ -1,7 +1,6 @@
 using DeadMosquito.AndroidGoodies;
 using DG.Tweening;
 using KHD;
-using MLife.Caches;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Purchasing;

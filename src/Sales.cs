@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using DG.Tweening;
-using UnityEngine.Advertisements;
 
 public class Sales : MonoBehaviour {
 

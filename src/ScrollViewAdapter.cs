@@ -2,6 +2,9 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
 
+public delegate void onPrimaryItemClick(PrimaryDirectory pack, int itemIndex);
+
+public delegate void onSecondDirectoryItemClick(SecondDirectory secondDirectory, int itemIndex);
 
 /// <summary>
 /// Fills one scroll list with either category rows or puzzle rows, removing the previous rows each

@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using TORVONO;
-using TORVONO.Util;
 using UnityEngine.UI;
 /// <summary>
 /// Coin shop panel. The entry point is recorded in addflag and the analytics strings.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DeadMosquito.AndroidGoodies;
 using DG.Tweening;
 using TORVONO;
-using TORVONO.Util;
 using UnityEngine;
 
 /// <summary>

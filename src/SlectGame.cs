@@ -1,7 +1,5 @@
 using UnityEngine;
-using UI;
 using UnityEngine.SceneManagement;
-using Utils;
 using UnityEngine.UI;
 public class SlectGame : MonoBehaviour
 {

@@ -6,7 +6,6 @@ using UnityEngine.SceneManagement;
 using KHD;
 using DG.Tweening;
 using DeadMosquito.AndroidGoodies;
-using MLife.Caches;
 
 
 public class Spesale : MonoBehaviour {

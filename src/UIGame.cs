@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using WSUtils;
-using AD;
+using static AD;
 
 /// <summary>
 /// Scene view for a round: builds the 11x11 letter grid, runs the once-per-second timer, and shows

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System;
-using AD;
+using static AD;
 
 /// <summary>
 /// Pause overlay: "home" returns to the directory, and "play" lets the game scene resume the round.

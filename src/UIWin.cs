@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using AD;
+using static AD;
 using System;
 
 public class UIWin : MonoBehaviour

@@ -9,7 +9,6 @@ using KHD;
 using DG.Tweening;
 
 using DeadMosquito.AndroidGoodies;
-using MLife.Caches;
 
 public class space_PageControl : MonoBehaviour {
 	public  GameObject zhepanl;

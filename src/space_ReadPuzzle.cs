@@ -9,7 +9,6 @@ using KHD;
 using DG.Tweening;
 
 using DeadMosquito.AndroidGoodies;
-using MLife.Caches;
 using System.Collections.Generic;
 
 

@@ -8,7 +8,6 @@ using KHD;
 using DG.Tweening;
 
 using DeadMosquito.AndroidGoodies;
-using MLife.Caches;
 
 
 
