@@ -23,7 +23,7 @@ public class Freepanl : MonoBehaviour
     string time;
     public void freeAction()
     {
-        // n_n picks the analytics label: 0 means rating only, 1 video only, 2 both.
+        // The analytics label names the offers shown: video only, rating only, or both.
         string[] s_s = new string[] { "jili", "rate", "all" };
 
         int n_n = -1;
@@ -93,7 +93,7 @@ public class Freepanl : MonoBehaviour
                 myf.free();
             }
             var parameters = new Dictionary<string, string>();
-            parameters.Add("Freepanlload", s_s[n_n]);
+            parameters.Add("Freepanlload", s_s[!rateflag ? 0 : jiliflag ? 2 : 1]);
             FlurryAnalytics.Instance.LogEventWithParameters("[Freepanl]", parameters);
         }
     }

@@ -33,8 +33,7 @@ public class space_Freepanl : MonoBehaviour
      
     public void freeAction ()
     {
-        // Index into pan for analytics: 0 = both shown, 1 = rate only, 2 = video only; num starts
-        // at -1 and gains 1 for the rate offer and 2 for no cached video.
+        // The analytics label names the offers shown: video only, rating only, or both.
         string[] pan = { "jili","rate","all"};
         int num = -1;
 
@@ -95,8 +94,7 @@ public class space_Freepanl : MonoBehaviour
             num += 2;
         }
 
-        // With neither offer available, num would stay -1 or be 1 with pan2 false; returning here
-        // keeps pan[num] from being read out of range.
+        // With neither offer available the panel is not shown.
         if ((!pan1 && !pan2))
         {
             ShareClass.zhepanl.SetActive(false);
@@ -130,7 +128,7 @@ public class space_Freepanl : MonoBehaviour
 
         Dictionary<string, string> dic = new Dictionary<string, string>();
 
-        dic.Add("Freepanlload", pan[num]);
+        dic.Add("Freepanlload", pan[!pan2 ? 0 : pan1 ? 2 : 1]);
 
         FlurryAnalytics.Instance.LogEventWithParameters("[Freepanl]", dic);
     }
