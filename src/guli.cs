@@ -30,13 +30,13 @@ public class guli : MonoBehaviour {
     public void guliAction()
     {
         // Lnum holds a shuffle. Each call picks from index n up to 5 and moves the chosen value to
-        // the front. Because n always stays at 0, an immediate repeat is possible. p must hold at
-        // least 6 sprites.
+        // the front, so six calls in a row show six different badges. p must hold at least 6
+        // sprites.
         if (n == 6)
         {
             n = 0;
         }
-        int x = UnityEngine.Random.Range(n, 6);
+        int x = UnityEngine.Random.Range(n++, 6);
         int num = Lnum[x];
         Lnum.RemoveAt(x);
         Lnum.Insert(0,num);

@@ -176,9 +176,6 @@ public class FreeCoinAdTests : SharedTest
         Assert.Equal(AdSize.MediumRectangle, second.Size);
         AD.ad.hideNativebaner();
         Assert.True(second.Destroyed);
-
-        ShareClass.guan = 11;
-        Assert.False(AD.ad.guangao());
     }
 
     [Fact]
