@@ -184,8 +184,9 @@ public class GameModel : Singleton<GameModel>
             atk.AddPuzzle(puzzle);
         }
 
-        // The loop never adds the last pack it builds. This line throws when there are no lines at
-        // all.
+        // The loop adds a pack only when the next one starts, so the last pack is added here. These
+        // lines throw when there are no lines at all.
+        PuzzlePackList.Add(atk);
         PuzzlePackList[0].CanPlay = true;
         PuzzlePackList[0].Puzzles[0].CanPlay = true;
     }
