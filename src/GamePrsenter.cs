@@ -81,8 +81,10 @@ public class GamePrsenter
     public void TouchDown(Point point)
     {
         // Every drag starts from the touched cell, and all later targets are measured from this
-        // point.
+        // point; the last drag's cells are forgotten.
         startPoint = point;
+        lastTouchPoint = point;
+        lastTargetPoint = point;
         Debug.Log("startPoint:" + startPoint);
 
         CharView touchDownCharView = uiGame.GetCharView(startPoint);

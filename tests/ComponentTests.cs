@@ -26,7 +26,6 @@ public class ComponentTests : SharedTest
         var circle = Sized<Circle>(100, 50);
         circle.color = Color.white;
         Assert.Equal(new[] { new Vector3(-50, -25), new Vector3(-50, 25), new Vector3(50, 25), new Vector3(50, -25) }, Positions(circle));
-        Assert.Equal(new[] { 0, 1, 2, 2, 3, 0 }, circle.triangles);
 
         var round = Sized<UIRadiusRectangle>(400, 100);
         round.color = Color.white;

@@ -406,6 +406,20 @@ public class SearchTests : GameTest
     }
 
     [Fact]
+    public void ATwoLetterWordIsFoundRightAfterADragThatEndedOnItsLastLetter()
+    {
+        PlayerPrefs.SetInt("puzzle_language", 2);
+        ChooseSearch();
+        GameScene();
+        var word = AnswerTexts().First(w => w.text.Length == 2);
+        var cells = Spot(word.text);
+        var end = cells[1];
+        Drag(new List<CharView> { Cells().First(c => c != cells[0] && c != end && Math.Abs(c.PointX - end.PointX) <= 1 && Math.Abs(c.PointY - end.PointY) <= 1), end });
+        Drag(cells);
+        Assert.Equal(WSUtils.ColorUtil.hexToColor("#6c757e"), word.color);
+    }
+
+    [Fact]
     public void HintMarksTheChosenWordForACoinUntilTheWinAndWithoutCoinsOpensTheShop()
     {
         ChooseSearch();
