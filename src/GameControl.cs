@@ -177,6 +177,7 @@ public class GameControl : MonoBehaviour {
 	public void ydbtn() {
 		SingletonCrossSceneAutoCreate<FlurryAnalytics>.Instance.LogEvent("[Help]help");
 		zhepanl.SetActive(true);
+		yd.isstart = false;
 		yd.zheplane = zhepanl;
 		yd.sydao();
 	}
