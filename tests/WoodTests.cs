@@ -200,6 +200,7 @@ public class WoodPlayTests : WoodTest
         Host.Run(0.5f);
         Assert.Equal("      HOT", SlotText());
         Assert.Equal("      HOT", string.Concat(game.C_Value));
+        Host.Key(KeyCode.Escape);
         Game(3, 0);
         Assert.Equal("ROOT", SlotText());
     }
