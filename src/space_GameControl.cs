@@ -226,8 +226,12 @@ public class space_GameControl : MonoBehaviour
 	{
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
+			// Back closes an open hint guide first, so the menu keeps its overlay.
+			if (hyd.gameObject.activeSelf)
+			{
+				hyd.backbtn();
+			}
 			pause.Opentn();
-			hyd.backbtn();
 		}
 		if (Input.GetMouseButtonDown(0))
 		{
