@@ -32,7 +32,8 @@ namespace UnityEngine
         private static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
         public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); }
+        /// <summary>A null key deletes nothing, as in the engine (its string arguments may be null).</summary>
+        public static void DeleteKey(string key) { if (key != null) values.Remove(key); }
         public static void DeleteAll() { values.Clear(); }
         public static void Save() { }
         public static void SetInt(string key, int value) { values[key] = value; }
