@@ -528,6 +528,15 @@ public class SpaceTests : GameTest
         Assert.Equal("Bonus Word!", Toast);
         Host.Run(1);
         Assert.Equal("1", g.ep.Ewordnum.text);
+        Host.Click(g.ep.ebtn);
+        Assert.True(g.ep.gameObject.activeSelf);
+        Assert.Equal("ATE", Kids<Etextps>(g.ep.valuePanl).Single().text.text);
+        Host.Press(Key(g, 'A').gameObject);
+        Assert.Empty(keyBtn.keys);
+        Host.Release();
+        g.ep.dianji(false);
+        Host.Run(0.5f);
+        Assert.False(g.ep.gameObject.activeSelf);
         Swipe(g, "ATE");
         Assert.Equal("Duplicate Bonus  Word!", Toast);
         Assert.Equal("ATE", PlayerPrefs.GetString("Ew0"));
