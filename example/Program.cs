@@ -23,6 +23,7 @@ public static class Program
             boot.AddComponent(type);
         }
         boot.GetComponent<PlaySound>().AS = boot.AddComponent<AudioSource>();
+        boot.GetComponent<PlaySound>().soundtype = new AudioClip[5];
         boot.SetActive(true);
         Host.Run(1f);
         if (select != null) Console.WriteLine("SlectGame shows: " + (select.woodObj.activeSelf ? "wood, " : "") + "space, search");

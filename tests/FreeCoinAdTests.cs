@@ -163,6 +163,10 @@ public class FreeCoinAdTests : SharedTest
         Assert.True(banner.Loaded);
         Assert.Equal(360, banner.Size.Width);
         Assert.Equal(50, banner.Size.Height);
+        Screen.width = 2560;
+        Add<AD>("wide");
+        Host.Frame();
+        Assert.Equal(100, Banner().Size.Height);
         Assert.True(RewardBasedVideoAd.Instance.IsLoaded());
         AD.ad.cache();
         Assert.True(AD.ad.hascash);

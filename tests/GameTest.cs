@@ -67,6 +67,7 @@ public abstract class GameTest : IDisposable
             boot.AddComponent(type);
         }
         boot.GetComponent<PlaySound>().AS = boot.AddComponent<AudioSource>();
+        boot.GetComponent<PlaySound>().soundtype = new AudioClip[5];
         boot.SetActive(true);
         Host.Frame();
         return boot;

@@ -94,6 +94,7 @@ public class SoundShopTests : SharedTest
         Host.Run(0.35f);
         Assert.False(home.activeSelf || mask.activeSelf);
         UnityInAppsIntegration.THIS.RestorePurchases();
+        Assert.EndsWith("Current = LinuxPlayer", Debug.Messages.Last());
 
         var special = Go("special", null, false);
         var sp = special.AddComponent<SpecialPanl>();

@@ -32,11 +32,10 @@ public class SpaceTests : GameTest
 
     private static List<T> Kids<T>(Transform t) { return t.Cast<Transform>().Select(c => c.GetComponent<T>()).Where(c => c != null).ToList(); }
 
-    /// <summary>Boot, with the five sound clips the boot scene sets; help already seen unless asked.</summary>
+    /// <summary>Boot, with help already seen unless asked.</summary>
     private static void SpaceBoot(bool help = true)
     {
         Boot();
-        PlaySound.Psound.soundtype = new AudioClip[5];
         if (help) PlayerPrefs.SetInt("help", 1);
     }
 

@@ -48,11 +48,10 @@ public abstract class WoodTest : GameTest
 
     protected GameControl game;
 
-    /// <summary>The boot objects, with the five sounds the boot scene gives PlaySound; the tutorial seen unless told.</summary>
+    /// <summary>The boot objects; the tutorial seen unless told.</summary>
     protected static void WoodBoot(int finishnum, bool tutorialSeen = true)
     {
         Boot();
-        PlaySound.Psound.soundtype = new AudioClip[5];
         PlayerPrefs.SetInt("finishnum", finishnum);
         if (tutorialSeen) PlayerPrefs.SetInt("yingd", 1);
     }

@@ -84,7 +84,7 @@ namespace DG.Tweening
         {
             complete = true;
             DOTween.active.Remove(this);
-            onComplete?.Invoke();
+            Host.Try(() => onComplete?.Invoke());
         }
     }
 
@@ -207,15 +207,15 @@ namespace DG.Tweening
             {
                 if (item.callback != null)
                 {
-                    if (forward && now >= item.at - 1e-5f && done.Add(item)) item.callback();
+                    if (forward && now >= item.at - 1e-5f && done.Add(item)) Host.Try(() => item.callback());
                     continue;
                 }
                 var tw = item.tween;
                 float p = now - item.at - tw.delay;
                 if (p < 0 && !tw.started) continue;
                 bool end = tw.Goto(Math.Max(0, p));
-                tw.onUpdate?.Invoke();
-                if (end && forward && done.Add(item)) tw.onComplete?.Invoke();
+                Host.Try(() => tw.onUpdate?.Invoke());
+                if (end && forward && done.Add(item)) Host.Try(() => tw.onComplete?.Invoke());
             }
         }
     }
@@ -301,7 +301,7 @@ namespace DG.Tweening
                 t.elapsed += dt;
                 if (t.elapsed < t.delay) continue;
                 bool end = t.Goto(t.elapsed - t.delay);
-                t.onUpdate?.Invoke();
+                Host.Try(() => t.onUpdate?.Invoke());
                 if (end) t.Finish();
             }
         }

@@ -71,11 +71,21 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>1080 x 1920 at 480 dpi, unless the host sets another screen.</summary>
     public static class Screen
     {
-        public static int width { get { return 1080; } }
-        public static int height { get { return 1920; } }
-        public static float dpi { get { return 480; } }
+        public static int width { get; set; }
+        public static int height { get; set; }
+        public static float dpi { get; set; }
+
+        static Screen() { Reset(); }
+
+        internal static void Reset()
+        {
+            width = 1080;
+            height = 1920;
+            dpi = 480;
+        }
     }
 
     /// <summary>A desktop player; OpenURL and Quit are recorded for inspection.</summary>
@@ -117,11 +127,14 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Nothing is printed; the messages are kept for inspection.</summary>
     public static class Debug
     {
-        public static void Log(object message) { }
-        public static void LogWarning(object message) { }
-        public static void LogError(object message) { }
+        public static readonly List<string> Messages = new List<string>();
+
+        public static void Log(object message) { Messages.Add(message?.ToString()); }
+        public static void LogWarning(object message) { Log(message); }
+        public static void LogError(object message) { Log(message); }
     }
 
     public class TextAsset : Object

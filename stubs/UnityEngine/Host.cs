@@ -84,6 +84,8 @@ namespace UnityEngine
             SceneManager.Reset();
             PlayerPrefs.DeleteAll();
             Application.Reset();
+            Screen.Reset();
+            Debug.Messages.Clear();
             GoogleMobileAds.Api.RewardBasedVideoAd.Reset();
             Purchasing.UnityPurchasing.approved = false;
             Random.InitState(0);
@@ -243,7 +245,7 @@ namespace UnityEngine
             }
         }
 
-        private static void Try(Action a)
+        internal static void Try(Action a)
         {
             try { a(); }
             catch (TargetInvocationException e) { Errors.Add(e.InnerException); Console.Error.WriteLine(e.InnerException); }
