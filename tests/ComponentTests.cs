@@ -249,6 +249,11 @@ public class ComponentTests : SharedTest
         Assert.All(ConfigUtilityClient.interadListener, l => Assert.Equal("com.utility.ad.interstitial.InterstitialAdListener", l.javaInterface));
         ShareClass.guan = 12;
         Assert.False(AD.ad.guangao());
+        Assert.Equal("initial not loaded", Debug.Messages.Last());
+        Debug.Messages.Clear();
+        ShareClass.guan = 34;
+        Assert.False(AD.ad.guangao());
+        Assert.Empty(Debug.Messages);
 
         Singleton<GameModel>.Instance.transferGameData();
         Assert.True(PlayerPrefsPlus.GetBool("transferGameData"));

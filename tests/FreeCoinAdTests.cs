@@ -194,5 +194,6 @@ public class FreeCoinAdTests : SharedTest
         AD.ad.cache();
         Assert.False(AD.ad.hascash);
         Assert.False(AD.ad.adshow(1));
+        Assert.DoesNotContain(Debug.Messages, m => m.StartsWith("initial"));
     }
 }
