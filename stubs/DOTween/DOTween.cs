@@ -19,13 +19,13 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, OutSine, OutBack, InOutCirc }
+    public enum Ease { Linear, OutSine, OutBack, InOutCirc }
 
     public enum LoopType { Restart, Yoyo }
 
     public enum RotateMode { Fast, FastBeyond360, LocalAxisAdd }
 
-    public enum LogBehaviour { Default, ErrorsOnly }
+    public enum LogBehaviour { ErrorsOnly }
 
     public abstract class Tween
     {

@@ -7,13 +7,13 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Escape }
+    public enum KeyCode { Escape }
 
     public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer, OSXPlayer }
 
     public enum SystemLanguage { English }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended }
+    public enum TouchPhase { Began, Moved, Ended }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
