@@ -119,10 +119,15 @@ namespace UnityEngine
 
         public static void Quit() { QuitCalled = true; }
 
+        /// <summary>Forgets the recorded calls and removes the folder it made.</summary>
         internal static void Reset()
         {
             OpenedUrls.Clear();
             QuitCalled = false;
+            if (persistent != null && Path.GetFileName(persistent).StartsWith("game-data-") && Directory.Exists(persistent))
+            {
+                Directory.Delete(persistent, true);
+            }
             persistent = null;
         }
     }
