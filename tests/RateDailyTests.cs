@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 6 and 7: rating, feedback and store links; daily rewards.</summary>
+/// <summary>Jobs 6 and 7: rating, feedback and store links; daily rewards (the space spin is played with its start screen in SpaceTests).</summary>
 public class RateDailyTests : SharedTest
 {
     private const string Store = "http://play.google.com/store/apps/details?id=";
@@ -165,53 +165,5 @@ public class RateDailyTests : SharedTest
         Assert.Equal("x 3", day.ctext[6].text);
         Host.Click(day.signbtn.gameObject);
         Assert.Equal(coins, Coins);
-    }
-
-    /// <summary>The space start scene, whose controller offers the daily spin on start.</summary>
-    private static Daily SpaceStart()
-    {
-        var root = Go("start", null, false);
-        var start = root.AddComponent<space_Startcontrol>();
-        (start.su, start.suying, start.zhepanl) = (Add<Image>("su", root), Add<Image>("ying", root), Go("zhepanl", root, false));
-        var panel = Go("daily", root, false);
-        var day = start.day = panel.AddComponent<Daily>();
-        (day.btn, day.text) = (new RectTransform[6], new Text[6]);
-        for (int i = 0; i < 6; i++)
-        {
-            day.text[i] = Txt("digit" + i, panel);
-            day.btn[i] = (RectTransform)day.text[i].transform;
-        }
-        day.spinbtn = Add<Button>("spin", panel);
-        day.spinbtn.onClick.AddListener(day.spin);
-        day.guanbtn = Go("close", panel);
-        root.SetActive(true);
-        Host.Frame();
-        return day;
-    }
-
-    [Fact]
-    public void SpaceDailySpinPaysItsReelsOnceACalendarDay()
-    {
-        Boot();
-        var counter = SpaceCounter();
-        counter.jibiArc = Host.Asset(Go("arc")).AddComponent<ArcMove>().transform;
-        var day = SpaceStart();
-        Assert.True(day.gameObject.activeSelf && ShareClass.zhepanl.activeSelf);
-        Host.Click(day.spinbtn.gameObject);
-        int won = SpaceCoins - 200;
-        Assert.InRange(won, 75, 120);
-        Assert.False(day.spinbtn.interactable || day.guanbtn.activeSelf);
-        Host.Run(6);
-        Assert.Equal(new[] { won / 100, won / 10 % 10, won % 10 }, new[] { 3, 4, 5 }.Select(i => int.Parse(day.text[i].text)));
-        Assert.False(day.gameObject.activeSelf || ShareClass.zhepanl.activeSelf);
-        Assert.Equal(SpaceCoins.ToString(), counter.jinbitext.text);
-
-        SceneManager.LoadScene("Space_Start");
-        Host.Frame();
-        Assert.False(SpaceStart().gameObject.activeSelf);
-        SceneManager.LoadScene("Space_Start");
-        Host.Frame();
-        PlayerPrefs.SetString("Space_date", DateTime.Now.AddDays(-1).ToShortDateString());
-        Assert.True(SpaceStart().gameObject.activeSelf);
     }
 }

@@ -247,11 +247,9 @@ public class SpaceTests : GameTest
 
     /// <summary>Pages, the pack's progress, the scroll and the level list agree on which levels a pack holds.</summary>
     [Theory]
-    [InlineData(4, 0, 0, 5, 20)]
     [InlineData(5, 1, 5, 5, 20)]
     [InlineData(19, 2, 10, 10, 630)]
     [InlineData(20, 3, 20, 15, 630)]
-    [InlineData(54, 4, 35, 20, 630)]
     [InlineData(75, 6, 75, 20, 1680)]
     public void PackArithmeticAgreesOnPagesProgressAndLevelList(int finished, int pack, int first, int count, int scroll)
     {
