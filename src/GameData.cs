@@ -74,8 +74,9 @@ public class GameData : MonoBehaviour {
 		PlayerPrefs.SetString ("anzhuandate", DateTime.Now.ToShortDateString());   //记录安装时间
 		PlayerPrefs.SetInt ("Nohins",0);   //正常使用提示“+1”产生次数
 		PlayerPrefs.SetInt ("rateSnum",0);
-		// The install date and counters above are still written before this early return on other
-		// platforms.
+		// The first run ends with "Totalcoin" written on every platform; Android's import below
+		// sets it again.
+		PlayerPrefs.SetInt ("Totalcoin", 0);
 		if (ShareClass.IfNotAndroid () == true) {
 			Debug.Log ("Not Android");
 			return;

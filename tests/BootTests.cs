@@ -35,6 +35,15 @@ public class BootTests : GameTest
         Assert.Equal(7, PlayerPrefs.GetInt("Totalcoin"));
     }
 
+    [Fact]
+    public void ASecondLaunchKeepsTheSettingsOfTheFirst()
+    {
+        Add<GameData>("data");
+        PlayerPrefs.SetInt("Sound", 0);
+        Add<GameData>("again");
+        Assert.Equal(0, PlayerPrefs.GetInt("Sound"));
+    }
+
     private static SlectGame SelectScreen()
     {
         Boot();
