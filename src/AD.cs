@@ -118,11 +118,14 @@ public class AD : MonoBehaviour
     }
 
     /// <summary>
-    /// Throws if the banner was never created, as happens on Sony devices or when "hsales" is 2.
+    /// Does nothing if the banner was never created, as on Sony devices or when "hsales" is 2.
     /// </summary>
     public void remove()
     {
-        bannerView.Destroy();
+        if (bannerView != null)
+        {
+            bannerView.Destroy();
+        }
     }
     public bool adshow(int i)
     {
@@ -191,10 +194,13 @@ public class AD : MonoBehaviour
         }
     }
     /// <summary>
-    /// Throws if showNativebaner never created a view.
+    /// Does nothing if showNativebaner never created a view.
     /// </summary>
     public void hideNativebaner()
     {
-        nativeExpressAdView.Destroy();
+        if (nativeExpressAdView != null)
+        {
+            nativeExpressAdView.Destroy();
+        }
     }
 }

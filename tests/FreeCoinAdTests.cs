@@ -196,4 +196,19 @@ public class FreeCoinAdTests : SharedTest
         Assert.False(AD.ad.adshow(1));
         Assert.DoesNotContain(Debug.Messages, m => m.StartsWith("initial"));
     }
+
+    [Fact]
+    public void PauseHomeLeavesTheRoundOnceAdsAreRemoved()
+    {
+        PlayerPrefs.SetInt("hsales", 2);
+        Boot();
+        var pause = Go("pause", null, false);
+        pause.AddComponent<UIPause>();
+        var home = Go("home", pause);
+        Go("play", pause);
+        pause.SetActive(true);
+        Host.Frame();
+        Host.Click(home);
+        Assert.Equal("directory", Scene);
+    }
 }

@@ -121,6 +121,18 @@ public class SoundShopTests : SharedTest
         Assert.Equal(before + int.Parse(offer.hint.text.Substring(2)), Coins);
     }
 
+    [Fact]
+    public void APurchaseCreditsItsCoinsWhenAnEarlierOneRemovedTheAds()
+    {
+        PlayerPrefs.SetInt("hsales", 2);
+        Boot();
+        Mask();
+        var shop = Go("shangc", null, false).AddComponent<Shangcheng>();
+        UnityPurchasing.ApprovePurchasesForTest(true);
+        shop.buyAction(3);
+        Assert.Equal(200, Coins);
+    }
+
     /// <summary>The space shop, built as the space scenes hold it; it hides itself on waking.</summary>
     private static space_shangc SpaceShop()
     {
