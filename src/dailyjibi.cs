@@ -5,8 +5,8 @@ using DG.Tweening;
 
 public class dailyjibi : MonoBehaviour {
     /// <summary>
-    /// Every coin adds itself here on Start and nothing shown removes it. Destroyed coins would
-    /// stay in the list and be reached by dong.
+    /// Every coin adds itself here on Start and leaves when it is destroyed, so dong reaches only
+    /// live coins.
     /// </summary>
     public static  List<dailyjibi> jinbi=new List<dailyjibi>();
     public static bool flag = true;
@@ -16,6 +16,10 @@ public class dailyjibi : MonoBehaviour {
         dailyjibi jb = transform.GetComponent<dailyjibi>();
         jinbi.Add(jb);
         StartCoroutine("zidong");
+    }
+
+    void OnDestroy () {
+        jinbi.Remove(this);
     }
 
     /// <summary>

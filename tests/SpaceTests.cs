@@ -76,6 +76,7 @@ public class SpaceTests : GameTest
         day.text = day.btn.Select(b => Tx("digit", b.gameObject)).ToArray();
         day.spinbtn = Btn("spin", panel, day.spin);
         day.guanbtn = Btn("close", panel, day.guan).gameObject;
+        Add<dailyjibi>("coin", panel);
         root.SetActive(true);
         Host.Frame();
         return start;
@@ -199,6 +200,18 @@ public class SpaceTests : GameTest
         Assert.Equal("SlectGame", Scene);
         PlayerPrefs.SetString("Space_date", DateTime.Now.AddDays(-1).ToShortDateString());
         Assert.True(StartScreen().day.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ASpinOnASecondVisitPassesTheFirstVisitsCoinsAndHidesItsCloseButton()
+    {
+        SpaceBoot();
+        StartScreen().play();
+        Host.Frame();
+        PlayerPrefs.DeleteKey("Space_date");
+        var day = StartScreen().day;
+        Host.Click(day.spinbtn.gameObject);
+        Assert.False(day.guanbtn.activeSelf);
     }
 
     [Fact]

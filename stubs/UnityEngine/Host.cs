@@ -375,6 +375,8 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
         {
+            // As in the engine, a destroyed script cannot start a coroutine.
+            if (owner.destroyed) throw new NullReferenceException("The " + owner.GetType().Name + " has been destroyed.");
             var c = new Coroutine { owner = owner, routine = routine, methodName = name };
             c.stack.Push(routine);
             coroutines.Add(c);
