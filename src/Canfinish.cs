@@ -48,11 +48,11 @@ public class Canfinish
             for (int i = now.Count - 1; i >= 0; i--)				
             {
 				//存储单词，遍历，检索
-                if (now[i][0] == "-1")
+                if (now[i].Count > 0 && now[i][0] == "-1")
                 {
                     now[i].RemoveAt(0);
                 }
-                if (now[i][0] != str_e)
+                if (now[i].Count == 0 || now[i][0] != str_e)
                 {	//目标字母没有出现在存储单词中就删除它
                     now.RemoveAt(i);
                 }

@@ -46,9 +46,9 @@ public class Circle : Graphic
         vert.position = new Vector2(max.x, min.y);
         vert.color = color;
         vh.AddVert(vert);
-        // Corners go bottom-left, top-left, top-right, bottom-right; the one triangle uses the
-        // first three.
+        // Corners go bottom-left, top-left, top-right, bottom-right; two triangles cover the quad.
         vh.AddTriangle(0, 1, 2);
+        vh.AddTriangle(2, 3, 0);
         
     }
     

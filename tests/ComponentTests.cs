@@ -235,6 +235,22 @@ public class ComponentTests : SharedTest
     }
 
     [Fact]
+    public void CircleCoversItsWholeRect()
+    {
+        var circle = Sized<Circle>(120, 60);
+        circle.color = Color.white;
+        var p = Positions(circle).ToList();
+        var t = circle.triangles;
+        float area = 0;
+        for (int i = 0; i < t.Count; i += 3)
+        {
+            Vector3 a = p[t[i + 1]] - p[t[i]], b = p[t[i + 2]] - p[t[i]];
+            area += Math.Abs(a.x * b.y - a.y * b.x) / 2;
+        }
+        Assert.Equal(7200, area);
+    }
+
+    [Fact]
     public void AndroidBridgesRunThroughTheDeviceStandIn()
     {
         var results = new List<DialogResult>();
@@ -307,5 +323,14 @@ public class ComponentTests : SharedTest
         check = new Canfinish();
         check.jieinit(10);
         Assert.False(check.panduan(new List<string> { "A" }));
+    }
+
+    [Fact]
+    public void CanfinishDropsAStoredWordThatRunsOutOfLetters()
+    {
+        PlayerPrefs.SetString("jie205", "C,A,T;C,O,W;C,A,T,S");
+        var check = new Canfinish();
+        check.jieinit(205);
+        Assert.True(check.panduan(new List<string> { "C", "A", "T", "S" }));
     }
 }
