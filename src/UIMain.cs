@@ -49,7 +49,8 @@ public class UIMain : MonoBehaviour {
 
     public void ShowPackProgress(int groupIndex,float percent,float totalPercent)
     {
-        // A pack with nothing solved hides both stars instead of drawing a zero-length ring.
+        // A pack with nothing solved hides both stars instead of drawing a zero-length ring; the
+        // overall marker moves either way.
         if (percent > 0)
         {
 
@@ -73,6 +74,7 @@ public class UIMain : MonoBehaviour {
         {
             StartStar.SetActive(false);
             EndStar.gameObject.SetActive(false);
+            moveArcProgress(GameResources.GetPackIcon(groupIndex), GameResources.GetPackColors(groupIndex), totalPercent);
         }
         
     }

@@ -116,6 +116,17 @@ public class SearchTests : GameTest
     }
 
     [Fact]
+    public void MainMovesTheOverallMarkerWhenTheShownPackHasNothingSolved()
+    {
+        ChooseSearch();
+        for (int i = 0; i < 3; i++) SaveBestTime(0, i, 40);
+        var main = MainScene(out _);
+        Assert.False(main.StartStar.activeSelf);
+        // Half of all puzzles solved: the middle of the curve (0,0), (50,100), (100,0).
+        Assert.Equal(new Vector3(50, 50), main.ArcProgress.transform.localPosition);
+    }
+
+    [Fact]
     public void SettingsSwitchLanguageFlipSoundAndOpenRatingAndFeedback()
     {
         ChooseSearch();
