@@ -907,6 +907,8 @@ public class GameControl : MonoBehaviour {
 				jiepage = false;
 				SceneManager.LoadScene("GuanScene");
 			}
+			// The next level is built, and a due rating prompt shown, in the scene that loads next.
+			yield break;
 
 		}
 

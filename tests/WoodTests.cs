@@ -223,6 +223,38 @@ public class WoodPlayTests : WoodTest
         Assert.Equal(guan == 9, GameControl.jiepage);
         Assert.False(PlayerPrefs.HasKey("levelbeif"));
     }
+
+    /// <summary>The scene's rating panel, made the one RtUtil shows.</summary>
+    private static RatePanl RatePanel()
+    {
+        var rate = RatePanl.single = Go("ratepanl", null, false).AddComponent<RatePanl>();
+        rate.zhepanl = Go("mask", null, false);
+        return rate;
+    }
+
+    [Fact]
+    public void TheRatingPromptDueAtAGroupsEndShowsAfterTheNextLevel()
+    {
+        WoodBoot(9);
+        Game(9, 0);
+        var rate = RatePanel();
+        Host.Run(0.5f);
+        Trace(1, 0, 1, 1, 0, 0, 0, 1);
+        Host.Run(10f);
+        Assert.Equal("LevelPageScene", Scene);
+        Assert.False(rate.gameObject.activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("rateSnum"));
+
+        Game(10, 1);
+        rate = RatePanel();
+        Host.Run(0.5f);
+        Trace(0, 1, 1, 1, 2, 0);
+        Trace(0, 1, 1, 2, 0, 2);
+        Trace(2, 1, 2, 2, 1, 2);
+        Host.Run(9f);
+        Assert.True(rate.gameObject.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("rateSnum"));
+    }
 }
 
 /// <summary>Job 16: hint and stuck detection.</summary>
