@@ -64,6 +64,13 @@ public class AD : MonoBehaviour
             RewardBasedVideoAd.Instance.OnAdRewarded += Instance_OnAdRewarded;
         }
     }
+    /// <summary>
+    /// The video outlives this instance, so a reloaded scene's AD is the only one it rewards.
+    /// </summary>
+    void OnDestroy()
+    {
+        RewardBasedVideoAd.Instance.OnAdRewarded -= Instance_OnAdRewarded;
+    }
     bool isSony()
     {
         if (ShareClass.IfNotAndroid())

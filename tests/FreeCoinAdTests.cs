@@ -156,6 +156,21 @@ public class FreeCoinAdTests : SharedTest
     }
 
     [Fact]
+    public void AVideoPaysOnceAfterTheSceneWithTheAdsReloads()
+    {
+        Add<AD>("ad");
+        Host.Frame();
+        UnityEngine.SceneManagement.SceneManager.LoadScene("StartScene");
+        Host.Frame();
+        Boot();
+        var mask = Mask();
+        var template = Template<Freepanl>();
+        Offer<Freepanl>(mask, template.freeAction);
+        Host.Click(Offer<Freepanl>(mask, template.freeAction).jiliobj.gameObject);
+        Assert.Equal(1, Coins);
+    }
+
+    [Fact]
     public void AdsBuildTheBannerAndVideoAndReplaceTheNativeBanner()
     {
         Boot();
