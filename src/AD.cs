@@ -35,8 +35,9 @@ public class AD : MonoBehaviour
             {
 
                 // Converts pixels to density-independent units (160 dpi baseline), e.g. 1080 px at
-                // 480 dpi gives a factor of 3 and a width of 360.
-                float a = Screen.dpi / 160;
+                // 480 dpi gives a factor of 3 and a width of 360; an unknown dpi reads 0 and counts
+                // as the baseline.
+                float a = Screen.dpi > 0 ? Screen.dpi / 160 : 1;
                 int h = 50;
                 int w = (int)(Screen.width / a);
                 // Wide screens (over 800 units) get a 100-unit-tall banner instead of 50.
