@@ -37,7 +37,10 @@ public class UIRadiusRectangle : MaskableGraphic, IMeshModifier
     public void Invalid()
     {
         Debug.Log("Invalid");
-        ModifyMesh(lineMesh);
+        if (lineMesh == null)
+            SetVerticesDirty();
+        else
+            ModifyMesh(lineMesh);
     }
 
     private void EditMesh(VertexHelper verts)

@@ -235,6 +235,15 @@ public class ComponentTests : SharedTest
     }
 
     [Fact]
+    public void RoundRectangleRedrawsWithANewRadioOnInvalid()
+    {
+        var round = Sized<UIRadiusRectangle>(400, 100);
+        round.Radio = 0.25f;
+        round.Invalid();
+        Assert.Contains(new Vector3(150, 50), Positions(round));
+    }
+
+    [Fact]
     public void CircleCoversItsWholeRect()
     {
         var circle = Sized<Circle>(120, 60);

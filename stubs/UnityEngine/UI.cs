@@ -149,6 +149,9 @@ namespace UnityEngine.UI
 
         protected virtual void OnEnable() { Rebuild(); }
 
+        /// <summary>The engine rebuilds at the next canvas update; here it rebuilds at once.</summary>
+        public virtual void SetVerticesDirty() { Rebuild(); }
+
         protected virtual void OnPopulateMesh(VertexHelper vh)
         {
             var r = rectTransform.rect;
