@@ -38,7 +38,7 @@ public class fingermove : MonoBehaviour
 				position = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 100));
 				transform.position = position;
 			}
-			if (Input.GetTouch(0).phase == TouchPhase.Ended)
+			if (Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled)
 			{
 				isplay = false;
 				lizi.Stop();
