@@ -35,12 +35,15 @@ public class UIMovingCharBg : MaskableGraphic, IMeshModifier
     }
 
     /// <summary>
-    /// Redraws into the last mesh kept by ModifyMesh(Mesh).
+    /// Redraws into the last mesh kept by ModifyMesh(Mesh), or through the UI pipeline when none was kept.
     /// </summary>
     public void Invalid()
     {
         Debug.Log("Invalid");
-        ModifyMesh(lineMesh);
+        if (lineMesh == null)
+            SetVerticesDirty();
+        else
+            ModifyMesh(lineMesh);
     }
 
     private void EditMesh(VertexHelper verts)
