@@ -164,8 +164,8 @@ public class xsText : MonoBehaviour {
         else
         {
             pos = lp;
-            // The extra 53 offsets the loop's pre-increment, so the first letter lands on twoPos.
-            pos.x = pos.x + twoPos + 53;
+            // Taking 53 off offsets the loop's pre-increment, so the first letter lands on twoPos.
+            pos.x = pos.x + twoPos - 53;
         }
         for (int i = first; i < ln; i++)
         {

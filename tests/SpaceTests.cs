@@ -591,6 +591,23 @@ public class SpaceTests : GameTest
     }
 
     [Fact]
+    public void EveryWordsFlyingLettersStartCentredOnThePreview()
+    {
+        SpaceBoot();
+        PlayerPrefs.SetInt("hintyd", 1);
+        var g = GameScreen();
+        Host.Run(1);
+        float centre = g.xText.rect.position.x;
+        foreach (var word in new[] { "AT", "EAT" })
+        {
+            Swipe(g, word);
+            var xs = Kids<Text>(g.GameC.transform).Where(t => t.name.StartsWith("letter") && t.gameObject.activeSelf).Select(t => t.transform.localPosition.x - centre);
+            Assert.Equal(Enumerable.Range(0, word.Length).Select(i => (i - (word.Length - 1) / 2f) * 53), xs);
+            Host.Run(1);
+        }
+    }
+
+    [Fact]
     public void LeavingMidLevelSavesFoundWordsHintsAndBonusWordsAndComingBackRestoresThem()
     {
         SpaceBoot();
