@@ -16,6 +16,7 @@ public class jindu : MonoBehaviour {
     private int ynum;
     public static  jindu single;
     private int t = 5;
+    private bool counting;
 	// Use this for initialization
 	void Start () {
         single = this;
@@ -34,18 +35,20 @@ public class jindu : MonoBehaviour {
         se.Append(su.DOScaleY(0.95f, 0.1f).SetEase(Ease.Linear));
         se.Append(su.DOScaleY(1f, 0.1f).SetEase(Ease.Linear));
 
-        // Each tap resets the hide delay to 2 seconds. The coroutine starts only when the counter
-        // was hidden, so one countdown is shared.
+        // Each tap resets the hide delay to 2 seconds. The coroutine starts only when no countdown
+        // runs (add() shows the counter without one), so one countdown is shared.
         t = 2;
-        if (!gameObject.activeSelf)
+        if (!counting)
         {
             gameObject.SetActive(true);
+            counting = true;
             StartCoroutine(jinduator());
         }
     }
 
     void OnDisable()
     {
+        counting = false;
         gameObject.SetActive(false);
     }
 

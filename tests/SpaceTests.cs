@@ -960,6 +960,22 @@ public class SpaceTests : GameTest
         Assert.Equal("-280,0 0,-280 0,280 280,0", points());
     }
 
+    [Fact]
+    public void ProgressShownByAWinHidesTwoSecondsAfterATap()
+    {
+        SpaceBoot();
+        var root = Go("bar", null, false);
+        Counters(root);
+        var jd = Jindu(root);
+        root.SetActive(true);
+        Host.Frame();
+        jd.add(2);
+        Host.Run(1);
+        jd.jindubtn();
+        Host.Run(3);
+        Assert.False(jd.gameObject.activeSelf);
+    }
+
     /// <summary>Leaves grow with finished levels (2, then 3, 4, 6, 8 a level) through tree stages.</summary>
     [Theory]
     [InlineData(0, 0, "new2/shu01", "0/2")]
