@@ -166,11 +166,11 @@ public class space_GameControl : MonoBehaviour
 			}
 		}
 		int num = 0;
-		// Analytics bucket: levels up to 99 are "part0", 100-198 "part1", 199-298 "part2" (e.g.
-		// 150 gives 1 + 51/100 = 1).
+		// Analytics bucket, as initGame switches it: levels up to 99 are "part0", 100-199 "part1",
+		// 200-299 "part2" (e.g. 150 gives 1 + 50/100 = 1).
 		if (ShareClass.guan > 99)
 		{
-			num = 1 + (ShareClass.guan - 99) / 100;
+			num = 1 + (ShareClass.guan - 100) / 100;
 		}
 		flurrDic.Clear();
 		flurrkey = "part" + num;
