@@ -591,6 +591,23 @@ public class SpaceTests : GameTest
     }
 
     [Fact]
+    public void EveryWordsFlyingLettersStartCentredOnThePreview()
+    {
+        SpaceBoot();
+        PlayerPrefs.SetInt("hintyd", 1);
+        var g = GameScreen();
+        Host.Run(1);
+        float centre = g.xText.rect.position.x;
+        foreach (var word in new[] { "AT", "EAT" })
+        {
+            Swipe(g, word);
+            var xs = Kids<Text>(g.GameC.transform).Where(t => t.name.StartsWith("letter") && t.gameObject.activeSelf).Select(t => t.transform.localPosition.x - centre);
+            Assert.Equal(Enumerable.Range(0, word.Length).Select(i => (i - (word.Length - 1) / 2f) * 53), xs);
+            Host.Run(1);
+        }
+    }
+
+    [Fact]
     public void LeavingMidLevelSavesFoundWordsHintsAndBonusWordsAndComingBackRestoresThem()
     {
         SpaceBoot();
@@ -941,6 +958,22 @@ public class SpaceTests : GameTest
         Assert.True(orders.Count > 1);
         k.InitPosition(4, 280);
         Assert.Equal("-280,0 0,-280 0,280 280,0", points());
+    }
+
+    [Fact]
+    public void ProgressShownByAWinHidesTwoSecondsAfterATap()
+    {
+        SpaceBoot();
+        var root = Go("bar", null, false);
+        Counters(root);
+        var jd = Jindu(root);
+        root.SetActive(true);
+        Host.Frame();
+        jd.add(2);
+        Host.Run(1);
+        jd.jindubtn();
+        Host.Run(3);
+        Assert.False(jd.gameObject.activeSelf);
     }
 
     /// <summary>Leaves grow with finished levels (2, then 3, 4, 6, 8 a level) through tree stages.</summary>
