@@ -8,6 +8,8 @@ public abstract class CharLine : IEnumerator<Point>
 {
     /// <summary> the end char point </summary>
     protected Point mPoint;
+    /// <summary> the start char point </summary>
+    private readonly Point mStart;
     /// <summary> the index of the current point </summary>
     private int mIndex = -1;
     /// <summary> the gap of the points. </summary>
@@ -22,6 +24,7 @@ public abstract class CharLine : IEnumerator<Point>
     protected CharLine(Point start, Point end)
     {
         this.mPoint = new Point(start.x, start.y);
+        this.mStart = this.mPoint;
         this.mGap = Math.Max(Math.Abs(end.x - start.x), Math.Abs(end.y - start.y));
     }
 
@@ -108,12 +111,13 @@ public abstract class CharLine : IEnumerator<Point>
     }
 
     /// <summary>
-    /// Reset only rewinds the index and does not move the point back to the start, so a reused
-    /// walker carries on from where it stopped.
+    /// Reset rewinds the index and moves the point back to the start, so a reused walker walks
+    /// the same line again.
     /// </summary>
     public void Reset()
     {
         mIndex = -1;
+        mPoint = mStart;
     }
 
     public void Dispose()
@@ -319,8 +323,7 @@ public class GameGenerator
     private static readonly int NUM = 11;
 
     /// <summary>
-    /// Words at or past this count overflow the words array, so a word list must hold fewer than
-    /// 200 usable entries.
+    /// The words array holds this many entries, or the whole word list when that is longer.
     /// </summary>
     private static readonly int MAX_WORDS = 200;
 
@@ -382,8 +385,8 @@ public class GameGenerator
 
         int mWordNum = 0;
 
-        this.words = new char[MAX_WORDS][];
-        this.used = new int[MAX_WORDS];
+        this.words = new char[Math.Max(MAX_WORDS, puzzles.Count)][];
+        this.used = new int[Math.Max(MAX_WORDS, puzzles.Count)];
         this.mDirections = new int[,]{
                 {1,0},{0,1},{1,1},{1,-1},{-1,0},{0,-1},{-1,-1},{-1,1}
         };
@@ -391,6 +394,8 @@ public class GameGenerator
 
         this.GameChars = new char[NUM, NUM];
         this.AnswerWords = new List<string>();
+        this.answerCount = 0;
+        this.answerWordPositionMap.Clear();
         AnswerPosition = new int[][]{
                 new int[4],new int[4],new int[4],new int[4]
                 ,new int[4],new int[4],new int[4],new int[4]
@@ -398,8 +403,8 @@ public class GameGenerator
         foreach(var atk in puzzles)
         {
             // Words of 15 or more letters, or with a space, are skipped because they cannot fit or
-            // be traced in an 11-wide grid.
-            if (atk.Length >= MAX_WORD_LEN || atk.Contains(" "))
+            // be traced in an 11-wide grid. A word already taken is skipped, so no answer repeats.
+            if (atk.Length >= MAX_WORD_LEN || atk.Contains(" ") || Array.Exists(words, w => w != null && new String(w) == atk))
             { 
                 continue;
             }
@@ -416,7 +421,7 @@ public class GameGenerator
 
             // Probes forward from a random pick until it finds an unused word. The 50 * mWordNum
             // guard only stops the probe once no entry is 0. If every word is used or failed, c
-            // keeps a used index and that word is tried again.
+            // keeps a used index and no word is left to place.
             while (used[c] > 0)
             {
                 count++;
@@ -438,6 +443,10 @@ public class GameGenerator
                     }
                 }
                 c = (c + 1) % mWordNum;
+            }
+            if (used[c] > 0)
+            {
+                break;
             }
 
             //放值 失败就置为-1！！不然找不到字 怎么通关
@@ -597,18 +606,16 @@ public class GameGenerator
                     AnswerPosition[answerCount][0] = x;
                     AnswerPosition[answerCount][1] = y;
                 }
-                else
+                // The first letter of a one-letter word is also its last.
+                if (length - 1 == i)
                 {
-                    if (length - 1 == i)
-                    {
-                        AnswerPosition[answerCount][2] = x;
-                        AnswerPosition[answerCount][3] = y;
+                    AnswerPosition[answerCount][2] = x;
+                    AnswerPosition[answerCount][3] = y;
 
-                        // answerCount advances only on the last letter, so each placed word fills
-                        // exactly one AnswerPosition row.
-                        answerCount++;
-                        AnswerWords.Add(new String(words[word]));
-                    }
+                    // answerCount advances only on the last letter, so each placed word fills
+                    // exactly one AnswerPosition row.
+                    answerCount++;
+                    AnswerWords.Add(new String(words[word]));
                 }
             }
             x += mDirections[direction, 0];
@@ -664,8 +671,8 @@ public class RandomUtil
         int intValue = random.Next(0, src);
 
         // Re-draws any value equal to the previous result, so two calls in a row never return the
-        // same number. With src 1 this loop never ends.
-        while (intValue == sIntTemp)
+        // same number, unless src 1 leaves no other number.
+        while (src > 1 && intValue == sIntTemp)
         {
             intValue = random.Next(0, src);
         }

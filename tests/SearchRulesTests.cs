@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Xunit;
 
 /// <summary>The word search rules the rounds rest on: the grid, drag snapping, lines, and the saved game.</summary>
@@ -39,6 +40,37 @@ public class SearchRulesTests : GameTest
             generator.AnswerWords.Remove(answers[3]);
             Assert.Equal(1, generator.FoundWordCount);
         }
+    }
+
+    [Theory]
+    [InlineData("OX")] // one usable word
+    [InlineData("CAT,DOG,CAT")] // fewer than eight words, one of them twice
+    [InlineData("A,BEE,COW,DOG,EWE,FOX,GNU,HEN")] // a one-letter word
+    public void GeneratorMakesEachDistinctWordOneAnswerOnEveryCall(string list)
+    {
+        GameGenerator.init(PuzzleLanguage.English);
+        var words = list.Split(',').ToList();
+        var generator = new GameGenerator();
+        for (int call = 0; call < 2; call++)
+        {
+            Assert.True(Task.Run(() => generator.GenerateGameWords(words)).Wait(10000)); // no hang
+            Assert.Equal(words.Distinct().OrderBy(w => w), generator.AnswerWords.OrderBy(w => w));
+            foreach (var word in words)
+            {
+                var p = generator.GetAnswerPosition(word);
+                Assert.Equal(word[0], generator.GameChars[p[0], p[1]]);
+                Assert.Equal(word[word.Length - 1], generator.GameChars[p[2], p[3]]);
+            }
+        }
+    }
+
+    [Fact]
+    public void GeneratorTakesItsWordsFromAListOverTwoHundred()
+    {
+        GameGenerator.init(PuzzleLanguage.English);
+        var generator = new GameGenerator();
+        generator.GenerateGameWords(Enumerable.Range(0, 201).Select(i => "" + (char)('A' + i / 26) + (char)('A' + i % 26)).ToList());
+        Assert.Equal(8, generator.TotalWordCount);
     }
 
     [Theory]
