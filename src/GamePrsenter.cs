@@ -81,7 +81,7 @@ public class GamePrsenter
     public void TouchDown(Point point)
     {
         // Every drag starts from the touched cell, and all later targets are measured from this
-        // point; the last drag's cells are forgotten.
+        // point; the last drag's cells and text are forgotten.
         startPoint = point;
         lastTouchPoint = point;
         lastTargetPoint = point;
@@ -90,6 +90,7 @@ public class GamePrsenter
         CharView touchDownCharView = uiGame.GetCharView(startPoint);
         touchDownCharView.showSelectedState();
         movingCharViews.Add(touchDownCharView);
+        movingChars = touchDownCharView.getChar();
 
         uiGame.UpdateTouchDownChar(touchDownCharView);
         //moving
@@ -183,8 +184,8 @@ public class GamePrsenter
         bool isAnswer = false;
         for (int i = 0; i < gameGenerator.AnswerWords.Count; i++)
         {
-            // With no selection, movingChars may still hold text from an earlier drag, so the
-            // count check stops that stale text from matching.
+            // movingChars is the text of the current selection, which a touch down starts with
+            // the touched letter, so text from an earlier drag never matches.
             if (movingCharViews.Count > 0 && gameGenerator.AnswerWords[i].Equals(movingChars, System.StringComparison.OrdinalIgnoreCase))
             {
                 gameGenerator.AnswerWords.RemoveAt(i);
@@ -289,7 +290,9 @@ public class GamePrsenter
 
         gameGenerator.AnswerWords.Remove(answer);
 
-        CharLine charLine = CharLine.newInstance(startPoint, endPoint, direction);
+        // A one-letter answer starts and ends on one cell, which has no direction; any walker
+        // yields just that cell.
+        CharLine charLine = CharLine.newInstance(startPoint, endPoint, direction == Direction.INVALID ? Direction.EAST : direction);
         while (charLine.MoveNext())
         {
             uiGame.GetCharView(charLine.Current).setAnswerChar();

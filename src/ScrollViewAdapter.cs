@@ -182,9 +182,9 @@ public class ScrollViewAdapter : MonoBehaviour {
     private PuzzleLockView initSecondItemLockView(GameObject gameObject, SecondDirectory secondDirecory, int itemIndex)
     {
         PuzzleLockView view = new PuzzleLockView(gameObject.transform);
-        // Background is chosen by category index divided by 10, e.g. categories 0 to 9 all use
-        // bjsprite[0].
-        view.initBase(secondDirecory, itemIndex, bjsprite[selectedIndex / 10]);
+        // The background repeats by category index like the category row's, e.g. category 12
+        // uses bjsprite[2].
+        view.initBase(secondDirecory, itemIndex, bjsprite[selectedIndex % bjsprite.Length]);
 
         return view;
     }
@@ -192,7 +192,7 @@ public class ScrollViewAdapter : MonoBehaviour {
     private PuzzleUnLockView initSecondItemUnlockView(GameObject gameObject, SecondDirectory secondDirecory, int itemIndex)
     {
         PuzzleUnLockView view = new PuzzleUnLockView(gameObject.transform);
-        view.initBase(secondDirecory, itemIndex, bjsprite[selectedIndex / 10]);
+        view.initBase(secondDirecory, itemIndex, bjsprite[selectedIndex % bjsprite.Length]);
         if (secondDirecory.Time > 0)
         {
             //设置最好成绩

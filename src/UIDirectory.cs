@@ -15,6 +15,7 @@ public class UIDirectory : MonoBehaviour {
     public GameObject spebtn;
     private GameObject store;
     private Text titleText;
+    private string primaryTitle;
 
     private ScrollViewAdapter adapter;
     private bool hasBack;
@@ -42,6 +43,7 @@ public class UIDirectory : MonoBehaviour {
     void initViews()
     {
         titleText = GameObject.Find("directory_tool/title").GetComponent<Text>();
+        primaryTitle = titleText.text;
         adapter = (ScrollViewAdapter)GameObject.Find("listview").GetComponent(typeof(ScrollViewAdapter));
         adapter.setOnPrimaryItemClick(onItemClick);
         adapter.setOnSecondDirectoryItemClick(onSecondItemClick);
@@ -172,6 +174,7 @@ public class UIDirectory : MonoBehaviour {
         if(hasBack)
         {
             getPrimaryDirectoryList();
+            showTitle(primaryTitle);
             hasBack = false;
         }
         else

@@ -67,7 +67,7 @@ public class UIMain : MonoBehaviour {
             moveArcProgress(icon,color,totalPercent);
 
             // The fill set above is overwritten at once by the animation, which restarts it from
-            // zero.
+            // its first step near zero.
             StartCoroutine(ShowProgressAnimation(percent));
         }
         else
@@ -94,10 +94,10 @@ public class UIMain : MonoBehaviour {
     private IEnumerator ShowProgressAnimation(float percent)
     {
         // 100 steps of 0.02 seconds make about two seconds of animation. The last step is i = 99,
-        // so the ring ends at 0.99 of the target fill, not the full target.
+        // so the ring ends at the full target fill.
         for (int i = 0; i < 100; i++)
         {
-            PackCircle.fillAmount = i * percent / 100.0f;
+            PackCircle.fillAmount = (i + 1) * percent / 100.0f;
             EndStar.localPosition = getEndStarPosition(PackCircle.fillAmount);
             yield return new WaitForSeconds(0.02f);
         }

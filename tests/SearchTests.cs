@@ -106,10 +106,10 @@ public class SearchTests : GameTest
         Assert.Equal(16.667, main.ArcProgress.transform.localPosition.x, 2);
         Assert.Equal(27.778, main.ArcProgress.transform.localPosition.y, 2);
         Host.Run(3.5f);
-        // The ring fills to 0.99 of the share; the end star sits there, clockwise from the top.
-        Assert.Equal(0.33, main.PackCircle.fillAmount, 4);
-        Assert.Equal(87.63, main.EndStar.localPosition.x, 1);
-        Assert.Equal(-48.18, main.EndStar.localPosition.y, 1);
+        // The ring fills to the share; the end star sits there, clockwise from the top.
+        Assert.Equal(0.3333, main.PackCircle.fillAmount, 4);
+        Assert.Equal(86.60, main.EndStar.localPosition.x, 1);
+        Assert.Equal(-50, main.EndStar.localPosition.y, 1);
         main.backbtn();
         Host.Frame();
         Assert.Equal("SlectGame", Scene);
@@ -477,6 +477,20 @@ public class SearchTests : GameTest
         Assert.True(GameObject.Find("game/shop").activeSelf);
         Assert.True(DialogAnimationTool.zhepanl.activeSelf);
         Assert.False(GameObject.Find("gameView").transform.Find("hintPopup").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void HintMarksAOneLetterWord()
+    {
+        ChooseSearch();
+        PlayerPrefs.SetInt("Totalcoin", 1);
+        Model.PuzzlePackList.Clear();
+        Model.Init(new List<string> { "P,Q,0,A,BEE,COW,DOG,EWE,FOX,GNU,HEN" });
+        GameScene();
+        Host.Click(GameObject.Find("gameView/gameTool/hintBtn"));
+        Host.Click(GameObject.Find("gameView/hintPopup/items").transform.GetChild(AnswerTexts().FindIndex(t => t.text == "A")).gameObject);
+        Assert.Equal("1/8", Label("wordFoundInfo/wordFound"));
+        Assert.Equal("A", Assert.Single(Cells(), c => c.text.color == Color.white).text.text);
     }
 
     private static UIWin WinScene()
