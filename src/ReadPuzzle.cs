@@ -34,10 +34,10 @@ public class ReadPuzzle : MonoBehaviour {
 		resText = Resources.Load("chouj") as TextAsset;
 		string[] cs=resText.text.Split(s1,System.StringSplitOptions.RemoveEmptyEntries);
 		for (int i = 0; i < cs.Length; i++) {
-			// Each line is "level;word". A duplicate level or a bad number throws from Add or
-			// Parse.
+			// Each line is "level;word". A bad number throws from Parse; the map is static, so a
+			// second load sets the same levels again.
 			string[] cj = cs[i].Split (';');
-			choudic.Add (int.Parse (cj [0]), cj [1]);
+			choudic [int.Parse (cj [0])] = cj [1];
 		}
 		// Only the whole-hour part of the UTC offset is compared, so both +5:00 and +5:30 count as
 		// 5.

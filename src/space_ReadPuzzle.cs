@@ -46,8 +46,8 @@ public class space_ReadPuzzle : MonoBehaviour {
 		string[] s = (text.Split (new char[]{'\r','\n'}, StringSplitOptions.RemoveEmptyEntries));
 		for (int i = 0; i < s.Length; i++) {
 			string[] dic = s [i].Split (new char[]{'-'});
-			// Each line must contain '-' and keys must be unique, or Add throws.
-			Dic.Add (dic [0], dic [1]);
+			// Each line must contain '-'; the maps are static, so a second load sets the same keys again.
+			Dic [dic [0]] = dic [1];
 		}
 
 		textAsset = Resources.Load ("Special words") as TextAsset;
@@ -55,7 +55,7 @@ public class space_ReadPuzzle : MonoBehaviour {
 		string[] s1 = (text.Split (new char[]{'\r','\n'}, StringSplitOptions.RemoveEmptyEntries));
 		for (int i = 0; i < s1.Length; i++) {
 			string[] dic1 = s1 [i].Split (new char[]{'-'});
-			sDic.Add (dic1 [0], dic1 [1]);
+			sDic [dic1 [0]] = dic1 [1];
 		}
 
 	}
