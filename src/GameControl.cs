@@ -199,8 +199,9 @@ public class GameControl : MonoBehaviour {
 			Ablock.pressflag = false;
 
 			// Word checks only run after the grid finished its first build, because before that
-			// Textstr and the tiles are incomplete.
-			if (initFinish) {
+			// Textstr and the tiles are incomplete, and not while a found word's tiles still leave
+			// the board (startflag is false then), since Textstr still holds that word.
+			if (initFinish && Ablock.startflag) {
 				panduan();
 			}
 		}
@@ -559,6 +560,8 @@ public class GameControl : MonoBehaviour {
 	private void zhengque(int num) {
 		SSIndex++;
 		Ablock.m_sflag = true;
+		// The board takes no new path until zhengqxialuo has cleared this one.
+		Ablock.startflag = false;
 		ci.Clear();
 		if (chouflag) {
 			float st = 0.12239901876449585f;
@@ -599,6 +602,7 @@ public class GameControl : MonoBehaviour {
 	void zhengqxialuo() {
 		Ablock.AblocKs.Clear();
 		genxingText();
+		Ablock.startflag = true;
 		if (Ablock.Drops.Count > 0) {
 			for (int i = 0; i < Ablock.Drops.Count; i++) {
 				var A = Ablock.Drops[i];

@@ -224,6 +224,23 @@ public class WoodPlayTests : WoodTest
         Assert.False(PlayerPrefs.HasKey("levelbeif"));
     }
 
+    [Fact]
+    public void ATapWhileAFoundWordFliesAwayDoesNotTakeTheWordAgain()
+    {
+        WoodBoot(10);
+        Game(10, 1);
+        Host.Run(0.5f);
+        Host.Press(Tile(0, 1));
+        Host.Enter(Tile(1, 1));
+        Host.Enter(Tile(2, 0));
+        Host.Release();
+        Host.Press(Tile(0, 0));
+        Host.Release();
+        Host.Run(0.6f);
+        Assert.Equal('A', Tile(0, 1).GetComponent<Ablock>().value);
+        Assert.Equal("      HOT", string.Concat(game.C_Value));
+    }
+
     /// <summary>The scene's rating panel, made the one RtUtil shows.</summary>
     private static RatePanl RatePanel()
     {
