@@ -807,11 +807,11 @@ public class GameControl : MonoBehaviour {
 
 
 		//成功动画
-		int su = 1;
-		string sustr = string.Empty;
+		int su = 20;
+		string sustr = "new2/shu";
 		int[] arr = new int[] { 2, 5, 10, 20, 35, 60, 100, 165, 270, 420, 640, 950, 1350, 1750, 2250, 2700, 3250, 3600, 10000 };
 		// Finds the tree stage from the score: su is the index of the first threshold the score is
-		// still below, plus one. Scores of 10000 or more leave su at 1 and sustr empty.
+		// still below, plus one. Scores of 10000 or more keep su at 20, the last stage.
 		for (int i = 0; i < 19; i++) {
 			if (fen < arr[i]) {
 				su = i + 1;
@@ -870,7 +870,7 @@ public class GameControl : MonoBehaviour {
 		yield return new WaitForSeconds(0.5f);
 		// Plays the grow-up animation when the points just added reached the current stage
 		// threshold.
-		if (fen >= arr[su - 1]) {
+		if (su < 20 && fen >= arr[su - 1]) {
 			SuccessLizi.SetActive(true);
 			TreeImage.DOFade(0f, 1f);
 			yield return new WaitForSeconds(1);

@@ -16,7 +16,7 @@ public class StartControl : MonoBehaviour {
         ShareClass.scen = "Home";
         int number = PlayerPrefs.GetInt("fen");
         fen.text = number.ToString();
-        string str = "new2/shu01";
+        string str = "new2/shu20";
         int[] num = new int[] {2,5,10,20,35,60,100,165,270,420,640,950,1350,1750,2250,2700,3250,3600,10000};
         for (int i = 0; i < 19; i++)
         {
