@@ -199,8 +199,9 @@ public class GameControl : MonoBehaviour {
 			Ablock.pressflag = false;
 
 			// Word checks only run after the grid finished its first build, because before that
-			// Textstr and the tiles are incomplete.
-			if (initFinish) {
+			// Textstr and the tiles are incomplete, and not while a found word's tiles still leave
+			// the board (startflag is false then), since Textstr still holds that word.
+			if (initFinish && Ablock.startflag) {
 				panduan();
 			}
 		}
@@ -559,6 +560,8 @@ public class GameControl : MonoBehaviour {
 	private void zhengque(int num) {
 		SSIndex++;
 		Ablock.m_sflag = true;
+		// The board takes no new path until zhengqxialuo has cleared this one.
+		Ablock.startflag = false;
 		ci.Clear();
 		if (chouflag) {
 			float st = 0.12239901876449585f;
@@ -599,6 +602,7 @@ public class GameControl : MonoBehaviour {
 	void zhengqxialuo() {
 		Ablock.AblocKs.Clear();
 		genxingText();
+		Ablock.startflag = true;
 		if (Ablock.Drops.Count > 0) {
 			for (int i = 0; i < Ablock.Drops.Count; i++) {
 				var A = Ablock.Drops[i];
@@ -803,11 +807,11 @@ public class GameControl : MonoBehaviour {
 
 
 		//成功动画
-		int su = 1;
-		string sustr = string.Empty;
+		int su = 20;
+		string sustr = "new2/shu";
 		int[] arr = new int[] { 2, 5, 10, 20, 35, 60, 100, 165, 270, 420, 640, 950, 1350, 1750, 2250, 2700, 3250, 3600, 10000 };
 		// Finds the tree stage from the score: su is the index of the first threshold the score is
-		// still below, plus one. Scores of 10000 or more leave su at 1 and sustr empty.
+		// still below, plus one. Scores of 10000 or more keep su at 20, the last stage.
 		for (int i = 0; i < 19; i++) {
 			if (fen < arr[i]) {
 				su = i + 1;
@@ -866,7 +870,7 @@ public class GameControl : MonoBehaviour {
 		yield return new WaitForSeconds(0.5f);
 		// Plays the grow-up animation when the points just added reached the current stage
 		// threshold.
-		if (fen >= arr[su - 1]) {
+		if (su < 20 && fen >= arr[su - 1]) {
 			SuccessLizi.SetActive(true);
 			TreeImage.DOFade(0f, 1f);
 			yield return new WaitForSeconds(1);
