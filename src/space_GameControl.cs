@@ -79,7 +79,7 @@ public class space_GameControl : MonoBehaviour
 
 	private List<keyBtn> keylist = new List<keyBtn>();
 
-	private string[] ConArr = new string[16]
+	private string[] ConArr = new string[]
 	{
 		"Impressive!", "Yee-Haw!", "Outstanding!", "Tee-Rific!", "Super!", "Amazing!", "Nice Job!", "Remarkable!", "Well Done!", "Brilliant!",
 		"Grade A!", "Splendid!", "Yippee!", "Phenomenal!", "Egg-Cellent!", "Jim Dandy!"
@@ -140,7 +140,7 @@ public class space_GameControl : MonoBehaviour
 
 	private void Start()
 	{
-		vkarry = base.transform.GetComponent<valueKeyarry>();
+		vkarry = transform.GetComponent<valueKeyarry>();
 		kPos = new keyPosition();
 		// A guan of -1 means no level was chosen, so the saved level is resumed and its pack
 		// derived: levels 0-9 are packs 0-1 of five each, 10-19 pack 2, 20-34 pack 3, then twenty
@@ -165,15 +165,15 @@ public class space_GameControl : MonoBehaviour
 				ShareClass.Pack = 4 + (ShareClass.guan - 35) / 20;
 			}
 		}
-		int num = 0;
+		int part = 0;
 		// Analytics bucket, as initGame switches it: levels up to 99 are "part0", 100-199 "part1",
 		// 200-299 "part2" (e.g. 150 gives 1 + 50/100 = 1).
 		if (ShareClass.guan > 99)
 		{
-			num = 1 + (ShareClass.guan - 100) / 100;
+			part = 1 + (ShareClass.guan - 100) / 100;
 		}
 		flurrDic.Clear();
-		flurrkey = "part" + num;
+		flurrkey = "part" + part;
 		flurrDic.Add(flurrkey, "0");
 		initGame();
 		if (!PlayerPrefs.HasKey("help"))
@@ -275,8 +275,8 @@ public class space_GameControl : MonoBehaviour
 				Movetime = DateTime.Now;
 			}
 		}
-		bool flag = false;
-		bool flag2 = true;
+		bool handled = false;
+		bool miss = true;
 		// A length matching no target word is rejected straight away, before any word or bonus
 		// lookup.
 		if (!wordLength.Contains(str.Length))
@@ -288,7 +288,7 @@ public class space_GameControl : MonoBehaviour
 			if (vstrF.Contains(str))
 			{
 				havewords(str);
-				flag = true;
+				handled = true;
 			}
 			else
 			{
@@ -306,37 +306,37 @@ public class space_GameControl : MonoBehaviour
 						{
 							sucflag = true;
 							jiluJINdu();
-							zhepanl.gameObject.SetActive(value: true);
+							zhepanl.gameObject.SetActive(true);
 							zhepanl.color = new Color(0f, 0f, 0f, 0.0001f);
 						}
 						zhengque(i, str);
-						flag = true;
-						flag2 = false;
+						handled = true;
+						miss = false;
 					}
 				}
 			}
-			if (!flag)
+			if (!handled)
 			{
-				int num = ep.containtype(str);
-				if (num == 2)
+				int bonusType = ep.containtype(str);
+				if (bonusType == 2)
 				{
 					tishi.single.setText(2);
 					shake(Ewordtran);
-					flag = true;
+					handled = true;
 				}
-				else if (num == 1)
+				else if (bonusType == 1)
 				{
 					tishi.single.setText(1);
 					xText.Eword();
-					flag = true;
+					handled = true;
 					FlurryAnalytics.Instance.LogEventWithParameters("[Space_Guan]bonus", flurrDic);
-					flag2 = false;
+					miss = false;
 				}
 			}
 		}
-		// flag2 stays true for wrong, repeated and already-found bonus words, so only new words
+		// miss stays true for wrong, repeated and already-found bonus words, so only new words
 		// reset the miss counter used by the hint button.
-		if (flag2)
+		if (miss)
 		{
 			hintBtnshake.cuowunum++;
 		}
@@ -346,14 +346,14 @@ public class space_GameControl : MonoBehaviour
 		}
 		// The first failed swipe of two or more letters starts the hint guide instead of the error
 		// animation, until the "hintyd" key exists.
-		if (!flag && !PlayerPrefs.HasKey("hintyd") && str.Length > 1)
+		if (!handled && !PlayerPrefs.HasKey("hintyd") && str.Length > 1)
 		{
-			flag = true;
+			handled = true;
 			hyd.startYd();
 		}
-		if (flag)
+		if (handled)
 		{
-			xText.rect.gameObject.SetActive(value: false);
+			xText.rect.gameObject.SetActive(false);
 			xText.str = null;
 		}
 		else
@@ -364,18 +364,18 @@ public class space_GameControl : MonoBehaviour
 
 	private void havewords(string str)
 	{
-		int num = 0;
+		int row = 0;
 		for (int i = 0; i < vstr.Length; i++)
 		{
 			if (str == vstr[i])
 			{
-				num = i;
+				row = i;
 				break;
 			}
 		}
-		for (int j = 0; j < valuearr[num].Length; j++)
+		for (int j = 0; j < valuearr[row].Length; j++)
 		{
-			shake(valuearr[num][j].transform);
+			shake(valuearr[row][j].transform);
 		}
 	}
 
@@ -387,7 +387,7 @@ public class space_GameControl : MonoBehaviour
 		sequence.Append(tran.DOLocalMoveX(v.x + 10f, 0.1f));
 		// Yoyo over two loops ends the shake where it began; the original position is still
 		// restored in case a tween was cut short.
-		sequence.SetLoops(2, LoopType.Yoyo).OnComplete(delegate
+		sequence.SetLoops(2, LoopType.Yoyo).OnComplete(() =>
 		{
 			tran.localPosition = v;
 		});
@@ -407,11 +407,11 @@ public class space_GameControl : MonoBehaviour
 		// Cells are scanned column by column, from the last hint onward. The column limit is taken
 		// from the last word, so longer words earlier in the list never get their later letters
 		// hinted.
-		int num = valuearr.Length;
-		int num2 = valuearr[num - 1].Length;
-		for (int i = hintPosition.x; i < num2; i++)
+		int rows = valuearr.Length;
+		int columns = valuearr[rows - 1].Length;
+		for (int i = hintPosition.x; i < columns; i++)
 		{
-			for (int j = hintPosition.y; j < num; j++)
+			for (int j = hintPosition.y; j < rows; j++)
 			{
 				if (i >= valuearr[j].Length)
 				{
@@ -420,11 +420,11 @@ public class space_GameControl : MonoBehaviour
 				if (valuearr[j][i].Vtype == 0)
 				{
 					hintPosition = new point(i, j);
-					Transform transform = UnityEngine.Object.Instantiate(hintobj);
-					transform.SetParent(hinttra);
-					transform.localScale = Vector3.one;
-					transform.localPosition = Vector2.zero;
-					transform.GetComponent<ArcMove>().end = valuearr[j][i].transform.position;
+					Transform hint = Instantiate(hintobj);
+					hint.SetParent(hinttra);
+					hint.localScale = Vector3.one;
+					hint.localPosition = Vector2.zero;
+					hint.GetComponent<ArcMove>().end = valuearr[j][i].transform.position;
 					if (hyd.gameObject.activeSelf)
 					{
 						hyd.hints();
@@ -451,7 +451,7 @@ public class space_GameControl : MonoBehaviour
 		yield return new WaitForSeconds(0.5f);
 		char[] c = vstr[p.y].ToCharArray();
 		value.setValue(c[p.x].ToString(), 1);
-		Transform pgv = UnityEngine.Object.Instantiate(pg);
+		Transform pgv = Instantiate(pg);
 		pgv.SetParent(value.transform);
 		pgv.position = value.transform.position;
 	}
@@ -484,18 +484,18 @@ public class space_GameControl : MonoBehaviour
 		if (n == spWnum)
 		{
 			float st_time = 0f;
-			int num = 0;
+			int coins = 0;
 			if (Regex.IsMatch(space_ReadPuzzle.sW, "[a-z]"))
 			{
 				st_time = 1f;
-				num = 5;
+				coins = 5;
 			}
 			else
 			{
-				num = 5 * str.Length;
+				coins = 5 * str.Length;
 				st_time = 1.5f;
 			}
-			scjinbi.single.addcoin(num, valuearr[n][0].transform, 0f);
+			scjinbi.single.addcoin(coins, valuearr[n][0].transform, 0f);
 			PlayerPrefs.SetInt("space_spel", ShareClass.guan);
 			yield return new WaitForSeconds(st_time);
 		}
@@ -520,14 +520,12 @@ public class space_GameControl : MonoBehaviour
 		hintBtnshake.clear();
 		sucflag = false;
 		title.text = "Level " + (ShareClass.guan + 1);
-		int num = 0;
 		// Every hundredth level starts a new analytics key; flurrDic is cleared so only the
 		// current part is sent.
 		if (ShareClass.guan % 100 == 0 && ShareClass.guan > 0)
 		{
-			num = ShareClass.guan / 100;
 			flurrDic.Clear();
-			flurrkey = "part" + num;
+			flurrkey = "part" + ShareClass.guan / 100;
 		}
 		flurrDic[flurrkey] = ShareClass.guan.ToString();
 		FlurryAnalytics.Instance.LogEventWithParameters("[Space_Game]Play", flurrDic);
@@ -556,8 +554,8 @@ public class space_GameControl : MonoBehaviour
 		space_ReadPuzzle.readGuan(ShareClass.guan);
 		ep.init();
 		// puzzleW holds the keyboard letters, then '-', then the target words separated by ';'.
-		string[] array = space_ReadPuzzle.puzzleW.Split('-');
-		vstr = array[1].Split(';');
+		string[] parts = space_ReadPuzzle.puzzleW.Split('-');
+		vstr = parts[1].Split(';');
 		valuearr = new Valuebtn[vstr.Length][];
 		wordLength.Clear();
 		for (int i = 0; i < vstr.Length; i++)
@@ -573,7 +571,7 @@ public class space_GameControl : MonoBehaviour
 			}
 		}
 		initValue();
-		initkey(array[0]);
+		initkey(parts[0]);
 		initvf();
 		initSpecal();
 		pg.GetComponent<hintScal>().size = Vsize;
@@ -619,24 +617,23 @@ public class space_GameControl : MonoBehaviour
 		// ',' then ';' then per-word hinted prefixes, each ending in ','.
 		if (PlayerPrefs.GetInt("space_nowL") == ShareClass.guan && PlayerPrefs.HasKey("FinishWord"))
 		{
-			string @string = PlayerPrefs.GetString("FinishWord");
-			string[] array = @string.Split(';');
-			if (array[0] != string.Empty)
+			string[] saved = PlayerPrefs.GetString("FinishWord").Split(';');
+			if (saved[0] != string.Empty)
 			{
-				vstrF = new List<string>(array[0].Split(','));
+				vstrF = new List<string>(saved[0].Split(','));
 			}
-			string[] array2 = array[1].Split(',');
+			string[] hinted = saved[1].Split(',');
 			for (int i = 0; i < vstr.Length; i++)
 			{
 				if (vstrF.Contains(vstr[i]))
 				{
 					initSetvalue(i, vstr[i]);
 				}
-				else if (array2[i] != string.Empty)
+				else if (hinted[i] != string.Empty)
 				{
-					for (int j = 0; j < array2[i].Length; j++)
+					for (int j = 0; j < hinted[i].Length; j++)
 					{
-						valuearr[i][j].setValue(array2[i].Substring(j, 1), 1);
+						valuearr[i][j].setValue(hinted[i].Substring(j, 1), 1);
 					}
 				}
 			}
@@ -647,10 +644,10 @@ public class space_GameControl : MonoBehaviour
 
 	private void initSetvalue(int n, string str)
 	{
-		char[] array = str.ToCharArray();
+		char[] letters = str.ToCharArray();
 		for (int i = 0; i < valuearr[n].Length; i++)
 		{
-			valuearr[n][i].setValue(array[i].ToString(), 2);
+			valuearr[n][i].setValue(letters[i].ToString(), 2);
 		}
 	}
 
@@ -661,60 +658,60 @@ public class space_GameControl : MonoBehaviour
 	/// </summary>
 	private void initValue()
 	{
-		int num = vstr.Length;
-		int num2 = num;
-		int num3 = vstr[num2 - 1].Length;
-		bool flag = true;
-		if (num > 3)
+		int count = vstr.Length;
+		int rows = count;
+		int letters = vstr[rows - 1].Length;
+		bool oneColumn = true;
+		if (count > 3)
 		{
-			flag = false;
-			num2 = num / 2;
-			if (num % 2 != 0)
+			oneColumn = false;
+			rows = count / 2;
+			if (count % 2 != 0)
 			{
-				num2++;
+				rows++;
 			}
-			num3 += vstr[num2 - 1].Length;
+			letters += vstr[rows - 1].Length;
 		}
 		// E.g. four words give two rows per column, so the row step is 730/3 ≈ 243.
-		float num4 = 730f / ((float)num2 + 1f);
-		float num5 = flag ? (954f / ((float)num3 + ((float)(num3 - 1) / 10f))) : (954f / ((float)num3 + ((float)(num3 + 4) / 10f)));
-		float num6 = num4 / 13f * 10f;
-		Vsize = ((num5 < num6) ? num5 : num6);
-		float num7 = 0f;
-		float num8 = 0f;
-		if (!flag)
+		float rowStep = KPANY / (rows + 1f);
+		float widthFit = oneColumn ? (KPANX / (letters + (letters - 1) / 10f)) : (KPANX / (letters + (letters + 4) / 10f));
+		float heightFit = rowStep / 13f * 10f;
+		Vsize = ((widthFit < heightFit) ? widthFit : heightFit);
+		float leftX = 0f;
+		float rightX = 0f;
+		if (!oneColumn)
 		{
 			// Two-column layout: total width is centred, and the right column starts after the
 			// left column's last-row word plus a 0.4-cell gap.
-			num7 = (954f - ((float)num3 + ((float)(num3 + 4) / 10f)) * Vsize) / 2f + 35f + 0.5f * Vsize;
-			num8 = num7 + (float)vstr[num2 - 1].Length * 1.1f * Vsize + 0.4f * Vsize;
+			leftX = (KPANX - (letters + (letters + 4) / 10f) * Vsize) / 2f + 35f + 0.5f * Vsize;
+			rightX = leftX + vstr[rows - 1].Length * 1.1f * Vsize + 0.4f * Vsize;
 		}
 		for (int i = 0; i < vstr.Length; i++)
 		{
 			for (int j = 0; j < vstr[i].Length; j++)
 			{
 				valuearr[i][j].setSize(Vsize);
-				float num9;
+				float x;
 				float y;
-				if (i < num2)
+				if (i < rows)
 				{
-					y = (0f - num4) * (float)(i + 1);
-					if (!flag)
+					y = -rowStep * (i + 1);
+					if (!oneColumn)
 					{
-						num9 = num7 + (float)j * 1.1f * Vsize;
+						x = leftX + j * 1.1f * Vsize;
 					}
 					else
 					{
 						int length = vstr[i].Length;
-						num9 = (954f - ((float)length + ((float)(length - 1) / 10f)) * Vsize) / 2f + (float)j * 1.1f * Vsize + 35f + 0.5f * Vsize;
+						x = (KPANX - (length + (length - 1) / 10f) * Vsize) / 2f + j * 1.1f * Vsize + 35f + 0.5f * Vsize;
 					}
 				}
 				else
 				{
-					y = (float)(-(i - num2)) * num4 - num4;
-					num9 = num8 + (float)j * 1.1f * Vsize;
+					y = -(i - rows) * rowStep - rowStep;
+					x = rightX + j * 1.1f * Vsize;
 				}
-				valuearr[i][j].setPosition(new Vector2(num9, y));
+				valuearr[i][j].setPosition(new Vector2(x, y));
 			}
 		}
 	}
@@ -724,17 +721,16 @@ public class space_GameControl : MonoBehaviour
 		// Keys are created only after the keyboard slides in, so the layout and keylist stay empty
 		// until this animation finishes.
 		vkarry.keyPanl.DOLocalMoveY(-1460f, 0.8f).From().SetEase(Ease.OutBack)
-			.OnComplete(delegate
+			.OnComplete(() =>
 			{
-				char[] array = str.ToCharArray();
-				int num = array.Length;
-				kPos.InitPosition(num, 280f);
-				for (int i = 0; i < array.Length; i++)
+				char[] letters = str.ToCharArray();
+				kPos.InitPosition(letters.Length, 280f);
+				for (int i = 0; i < letters.Length; i++)
 				{
-					keyBtn keyBtn = vkarry.Getkbtn();
-					keyBtn.rectposition = kPos.position[i];
-					keyBtn.tvalue = array[i].ToString();
-					keylist.Add(keyBtn);
+					keyBtn key = vkarry.Getkbtn();
+					key.rectposition = kPos.position[i];
+					key.tvalue = letters[i].ToString();
+					keylist.Add(key);
 				}
 			});
 	}
@@ -785,77 +781,72 @@ public class space_GameControl : MonoBehaviour
 			yield return new WaitForSeconds(0.2f);
 		}
 		sucClear();
-		finishPanl.SetActive(value: true);
-		zhepanl.gameObject.SetActive(value: true);
+		finishPanl.SetActive(true);
+		zhepanl.gameObject.SetActive(true);
 		zhepanl.color = new Color(0f, 0f, 0f, 0.39215687f);
 		// Reseeded from the wall clock so the praise text changes between wins.
 		int seed = DateTime.Now.Second * 1111;
 		UnityEngine.Random.InitState(seed);
-		int num = UnityEngine.Random.Range(0, ConArr.Length);
-		con.text = ConArr[num];
+		con.text = ConArr[UnityEngine.Random.Range(0, ConArr.Length)];
 		fcave.DOLocalMoveY(-1920f, 0.2f).From();
-		int num2 = 0;
-		// num3 is the running delay that staggers each reward row's coin fly-in; rows stack 100
-		// units down from -160.
-		float num3 = 0.8f;
-		int num4 = -160;
+		int flyCoins = 0;
+		// delay runs on to stagger each reward row's coin fly-in; rows stack 100 units down from
+		// -160.
+		float delay = 0.8f;
+		int rowY = -160;
 		yield return null;
 		Treeimage.sprite = suye.Growsprite();
 		if (levelCflag)
 		{
-			levelCpanl.gameObject.SetActive(value: true);
+			levelCpanl.gameObject.SetActive(true);
 			suyenumText.text = "+" + suyadd;
-			levelCpanl.anchoredPosition = new Vector2(0f, num4);
-			num4 -= 100;
+			levelCpanl.anchoredPosition = new Vector2(0f, rowY);
+			rowY -= 100;
 			jindu.single.add(suyadd);
-			suye.single.addsuye(suyadd, suyeaddP, num3);
-			num3 += 0.5f + (float)suyadd * 0.1f;
+			suye.single.addsuye(suyadd, suyeaddP, delay);
+			delay += 0.5f + suyadd * 0.1f;
 		}
 		if (Epanl.Ewnum > 0)
 		{
-			BonusP.gameObject.SetActive(value: true);
-			BonusP.anchoredPosition = new Vector2(0f, num4);
-			num4 -= 100;
+			BonusP.gameObject.SetActive(true);
+			BonusP.anchoredPosition = new Vector2(0f, rowY);
+			rowY -= 100;
 			BonusText.text = ((Epanl.Ewnum != 1) ? $"{Epanl.Ewnum} Bonus Words" : "1 Bonus Word");
-			int num5 = Epanl.Ewnum * 3;
-			BonusNumtext.text = "+" + num5;
-			scjinbi.single.addcoin(num5, BonusaddP, num3);
-			num2 = num5;
-			if (num2 > 10)
+			int bonus = Epanl.Ewnum * 3;
+			BonusNumtext.text = "+" + bonus;
+			scjinbi.single.addcoin(bonus, BonusaddP, delay);
+			flyCoins = bonus;
+			if (flyCoins > 10)
 			{
-				num2 = 10;
+				flyCoins = 10;
 			}
 		}
 		if (levelCflag && pageFflag)
 		{
-			PackC.gameObject.SetActive(value: true);
-			PackC.anchoredPosition = new Vector2(0f, num4);
+			PackC.gameObject.SetActive(true);
+			PackC.anchoredPosition = new Vector2(0f, rowY);
 			packCnum.text = "+" + Packb;
-			scjinbi.single.addcoin(Packb, PackaddP, num3);
+			scjinbi.single.addcoin(Packb, PackaddP, delay);
 			scjinbi.single.transform.SetAsLastSibling();
-			num2 = 10;
+			flyCoins = 10;
 		}
-		float time = num3;
-		num3 += 0.5f + (float)num2 * 0.1f;
-		if (num2 > 0)
+		float time = delay;
+		delay += 0.5f + flyCoins * 0.1f;
+		if (flyCoins > 0)
 		{
 			scjinbi.single.transform.SetAsLastSibling();
 		}
 		// Coins stay above the overlay until every fly-in is done, then go back just under it.
-		Invoke("jibweizhi", num3);
+		Invoke("jibweizhi", delay);
 		yield return new WaitForSeconds(0.3f);
 		PlaySound.Psound.playsound(3);
 		successPar.Play();
 		yield return new WaitForSeconds(time);
-		DOTween.To(() => nextbtn.alpha, delegate(float x)
-		{
-			nextbtn.alpha = x;
-		}, 1f, 0.2f);
-		bool growc = suye.Growchange();
-		if (growc)
+		DOTween.To(() => nextbtn.alpha, x => nextbtn.alpha = x, 1f, 0.2f);
+		if (suye.Growchange())
 		{
 			yield return new WaitForSeconds(1f);
-			successlizi.SetActive(value: true);
+			successlizi.SetActive(true);
 			Treeimage.DOFade(0f, 2f);
 			yield return new WaitForSeconds(2f);
 			Treeimage.sprite = suye.Growsprite();
@@ -867,7 +858,7 @@ public class space_GameControl : MonoBehaviour
 			yield return new WaitForSeconds(0.3f);
 			Treeimage.transform.DOScaleY(1f, 0.3f);
 			yield return new WaitForSeconds(0.3f);
-			successlizi.SetActive(value: false);
+			successlizi.SetActive(false);
 			jindu.single.added();
 		}
 	}
@@ -901,18 +892,18 @@ public class space_GameControl : MonoBehaviour
 		sucflag = false;
 		ShareClass.guan++;
 		pageFflag = false;
-		fcave.DOLocalMoveY(1920f, 0.2f).OnComplete(delegate
+		fcave.DOLocalMoveY(1920f, 0.2f).OnComplete(() =>
 		{
 			initGame();
 			nextbtn.alpha = 0f;
-			levelCpanl.gameObject.SetActive(value: false);
-			BonusP.gameObject.SetActive(value: false);
-			PackC.gameObject.SetActive(value: false);
-			GameC.SetActive(value: true);
+			levelCpanl.gameObject.SetActive(false);
+			BonusP.gameObject.SetActive(false);
+			PackC.gameObject.SetActive(false);
+			GameC.SetActive(true);
 			scjinbi.single.transform.SetSiblingIndex(zhepanl.transform.GetSiblingIndex() - 1);
 			fcave.anchoredPosition = Vector2.zero;
-			zhepanl.gameObject.SetActive(value: false);
-			finishPanl.SetActive(value: false);
+			zhepanl.gameObject.SetActive(false);
+			finishPanl.SetActive(false);
 			ra.isRate();
 		});
 	}
@@ -938,38 +929,37 @@ public class space_GameControl : MonoBehaviour
 	/// </summary>
 	private void jiluJINdu()
 	{
-		string text = string.Empty;
+		string record = string.Empty;
 		if (sucflag)
 		{
-			int value = ShareClass.guan + 1;
-			PlayerPrefs.SetInt("space_nowL", value);
+			PlayerPrefs.SetInt("space_nowL", ShareClass.guan + 1);
 			PlayerPrefs.DeleteKey("FinishWord");
 			return;
 		}
 		if (vstrF.Count > 0)
 		{
-			text = string.Join(",", vstrF.ToArray());
+			record = string.Join(",", vstrF.ToArray());
 		}
-		text += ";";
+		record += ";";
 		for (int i = 0; i < valuearr.Length; i++)
 		{
 			if (vstrF.Contains(vstr[i]))
 			{
-				text += ",";
+				record += ",";
 				continue;
 			}
-			int num = 0;
+			int hinted = 0;
 			for (int j = 0; j < valuearr[i].Length; j++)
 			{
 				if (valuearr[i][j].Vtype == 0)
 				{
 					break;
 				}
-				num++;
+				hinted++;
 			}
-			text = text + vstr[i].Substring(0, num) + ",";
+			record = record + vstr[i].Substring(0, hinted) + ",";
 		}
-		PlayerPrefs.SetString("FinishWord", text);
+		PlayerPrefs.SetString("FinishWord", record);
 		PlayerPrefs.SetInt("space_nowL", ShareClass.guan);
 	}
 
@@ -978,10 +968,9 @@ public class space_GameControl : MonoBehaviour
 		if (tliuflag)
 		{
 			TimeSpan timeSpan = DateTime.Now - FtimeN;
-			int num = (int)timeSpan.TotalMinutes;
+			int minutes = (int)timeSpan.TotalMinutes;
 			Dictionary<string, string> dictionary = new Dictionary<string, string>();
-			string value = string.Empty;
-			value = flurrDic[flurrkey] + "-" + num;
+			string value = flurrDic[flurrkey] + "-" + minutes;
 			dictionary.Add(flurrkey, value);
 			FlurryAnalytics.Instance.LogEventWithParameters("[Space_Guan]stay", dictionary);
 		}

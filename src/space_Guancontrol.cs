@@ -27,59 +27,59 @@ public class space_Guancontrol : MonoBehaviour
 
 	private void Start()
 	{
-		scjinbi.single.gameObject.SetActive(value: false);
+		scjinbi.single.gameObject.SetActive(false);
 		int pack = ShareClass.Pack;
 		title.text = pagelevel.pagestr[pack];
-		int num = 0;
-		int num2 = 0;
+		int first = 0;
+		int count = 0;
 		// Pack ranges follow the space_GameControl mapping: packs 0-1 hold five levels, pack 2 ten
 		// from 10, pack 3 fifteen from 20, later packs twenty from 35.
 		if (pack < 2)
 		{
-			num2 = 5;
-			num = pack * 5;
+			count = 5;
+			first = pack * 5;
 		}
 		else if (pack == 2)
 		{
-			num2 = 10;
-			num = 10;
+			count = 10;
+			first = 10;
 		}
 		else if (pack == 3)
 		{
-			num2 = 15;
-			num = 20;
+			count = 15;
+			first = 20;
 		}
 		else
 		{
-			num2 = 20;
-			num = 35 + (pack - 4) * 20;
+			count = 20;
+			first = 35 + (pack - 4) * 20;
 		}
-		for (int i = 0; i < num2; i++)
+		for (int i = 0; i < count; i++)
 		{
-			Transform transform = Object.Instantiate(guan);
-			transform.SetParent(cont);
-			transform.localScale = Vector3.one;
-			transform.GetComponent<Guanlevel>().set(num + i, i + 1);
+			Transform level = Instantiate(guan);
+			level.SetParent(cont);
+			level.localScale = Vector3.one;
+			level.GetComponent<Guanlevel>().set(first + i, i + 1);
 		}
 		// Each entry is 230 units high. With no overflow there is nothing to scroll.
-		float num3 = 230 * num2;
+		float listHeight = 230 * count;
 		float height = rects.rect.height;
-		float num4 = num3 - height;
-		if (num4 < 0f)
+		float maxScroll = listHeight - height;
+		if (maxScroll < 0f)
 		{
 			return;
 		}
 		// Offset of the next level within the pack, clamped to the pack size and to the maximum
 		// scroll, e.g. next level 42 in pack 4 gives 7 × 230 = 1610.
-		int num5 = PlayerPrefs.GetInt("space_finishnum") - num;
-		if (num5 > num2)
+		int next = PlayerPrefs.GetInt("space_finishnum") - first;
+		if (next > count)
 		{
-			num5 = num2;
+			next = count;
 		}
-		float y = 230 * num5;
-		if (y > num4)
+		float y = 230 * next;
+		if (y > maxScroll)
 		{
-			y = num4;
+			y = maxScroll;
 		}
 		cont.anchoredPosition = new Vector2(0f, y);
 	}
@@ -89,7 +89,7 @@ public class space_Guancontrol : MonoBehaviour
 		// The coin counter is hidden at start and shown again once speobj is inactive.
 		if (!speobj.activeSelf && !scjinbi.single.gameObject.activeSelf)
 		{
-			scjinbi.single.gameObject.SetActive(value: true);
+			scjinbi.single.gameObject.SetActive(true);
 		}
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
