@@ -23,11 +23,11 @@ public class ArcMove : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        float r = GetComponent<RectTransform>().sizeDelta.y;
+        float height = GetComponent<RectTransform>().sizeDelta.y;
         start = transform.position;
         // This ratio scales the object so its height becomes size. A size of 120 on a height of 60
         // gives a scale of 2.
-        scal = size / r;
+        scal = size / height;
         p = start;
         p.y = end.y;
         if (isbig)

@@ -69,12 +69,12 @@ public class UIMovingCharBg : MaskableGraphic, IMeshModifier
         // between ±radioHeight.
         drawRetangle(verts, width, radioHeight, this.color);
         // The top strip is inset by r on each side so the corner fans fill the gaps.
-        drawRetangle(verts, new Vector3[4] { new Vector3(radioWidth, height),
+        drawRetangle(verts, new Vector3[] { new Vector3(radioWidth, height),
                                             new Vector3(radioWidth,radioHeight),
                                             new Vector3(-radioWidth,radioHeight),
                                             new Vector3(-radioWidth,height) }, this.color);
 
-        drawRetangle(verts, new Vector3[4] {new Vector3(-radioWidth,-height),
+        drawRetangle(verts, new Vector3[] {new Vector3(-radioWidth,-height),
                                             new Vector3(-radioWidth,-radioHeight),
                                             new Vector3(radioWidth,-radioHeight),
                                             new Vector3(radioWidth,-height)}, this.color);
@@ -87,13 +87,13 @@ public class UIMovingCharBg : MaskableGraphic, IMeshModifier
         float angle = Mathf.PI / 58;
         // Each row holds a corner's arc centre and the strip edge point the fan starts from. Rows
         // run top-right, top-left, bottom-left, bottom-right.
-        Vector3[,] dotArray = new Vector3[4, 2]{{new Vector3(radioWidth, radioHeight),new Vector3(radioWidth, height) },
+        Vector3[,] dotArray = new Vector3[,]{{new Vector3(radioWidth, radioHeight),new Vector3(radioWidth, height) },
                                                 {new Vector3(-radioWidth, radioHeight),new Vector3(-width,radioHeight) },
                                                 {new Vector3(-radioWidth, -radioHeight),new Vector3(-width,-radioHeight)},
                                                 {new Vector3(radioWidth,-radioHeight),new Vector3(radioWidth,-height)} };
         for (int i = 0; i < 4; i++)
         {
-            // Index -1 negates the radius, which mirrors the arc through its centre. With the
+            // Sign -1 negates the radius, which mirrors the arc through its centre. With the
             // angle's sign also chosen, each fan bulges into its own quadrant.
             if (i == 1)
                 DrawArc(verts, dotArray[i, 0], dotArray[i, 1], r, -angle, -1);
@@ -130,12 +130,12 @@ public class UIMovingCharBg : MaskableGraphic, IMeshModifier
         }
     }
     /// <summary>
-    /// Same fan, but the radius is multiplied by index. It also emits the i = 0 triangle, which is
+    /// Same fan, but the radius is multiplied by sign. It also emits the i = 0 triangle, which is
     /// degenerate because arc point 0 coincides with p1.
     /// </summary>
-    private void DrawArc(VertexHelper verts, Vector3 p0, Vector3 p1, float radius, float angleUnit, int index)
+    private void DrawArc(VertexHelper verts, Vector3 p0, Vector3 p1, float radius, float angleUnit, int sign)
     {
-        radius = index * radius;
+        radius = sign * radius;
         int count = verts.currentVertCount;
 
         verts.AddVert(p0, color, new Vector2(0f, 0f));

@@ -58,12 +58,12 @@ public class UIRadiusRectangle : MaskableGraphic, IMeshModifier
         // Middle strip spans the full width between ±radioHeight; top and bottom strips are inset
         // by r.
         drawRetangle(verts, width, radioHeight, this.color);
-        drawRetangle(verts, new Vector3[4] { new Vector3(radioWidth, height),
+        drawRetangle(verts, new Vector3[] { new Vector3(radioWidth, height),
                                             new Vector3(radioWidth,radioHeight),
                                             new Vector3(-radioWidth,radioHeight),
                                             new Vector3(-radioWidth,height) }, this.color);
 
-        drawRetangle(verts, new Vector3[4] {new Vector3(-radioWidth,-height),
+        drawRetangle(verts, new Vector3[] {new Vector3(-radioWidth,-height),
                                             new Vector3(-radioWidth,-radioHeight),
                                             new Vector3(radioWidth,-radioHeight),
                                             new Vector3(radioWidth,-height)}, this.color);
@@ -74,13 +74,13 @@ public class UIRadiusRectangle : MaskableGraphic, IMeshModifier
         // 30 arc points at PI/58 each: the last is at 29 * PI/58 = PI/2, one quarter circle per
         // corner.
         float angle = Mathf.PI / 58;
-        Vector3[,] dotArray = new Vector3[4, 2]{{new Vector3(radioWidth, radioHeight),new Vector3(radioWidth, height) },
+        Vector3[,] dotArray = new Vector3[,]{{new Vector3(radioWidth, radioHeight),new Vector3(radioWidth, height) },
                                                 {new Vector3(-radioWidth, radioHeight),new Vector3(-width,radioHeight) },
                                                 {new Vector3(-radioWidth, -radioHeight),new Vector3(-width,-radioHeight)},
                                                 {new Vector3(radioWidth,-radioHeight),new Vector3(radioWidth,-height)} };
         for (int i = 0; i < 4; i++)
         {
-            // Index -1 negates the radius to mirror corners 1 and 2 onto the left side.
+            // Sign -1 negates the radius to mirror corners 1 and 2 onto the left side.
             if (i == 1)
                 DrawArc(verts, dotArray[i, 0], dotArray[i, 1], r, -angle, -1);
             else if (i == 2)
@@ -115,11 +115,11 @@ public class UIRadiusRectangle : MaskableGraphic, IMeshModifier
         }
     }
     /// <summary>
-    /// Radius is multiplied by index. The i = 0 triangle is degenerate since arc point 0 equals p1.
+    /// Radius is multiplied by sign. The i = 0 triangle is degenerate since arc point 0 equals p1.
     /// </summary>
-    private void DrawArc(VertexHelper verts, Vector3 p0, Vector3 p1, float radius, float angleUnit, int index)
+    private void DrawArc(VertexHelper verts, Vector3 p0, Vector3 p1, float radius, float angleUnit, int sign)
     {
-        radius = index * radius;
+        radius = sign * radius;
         int count = verts.currentVertCount;
 
         verts.AddVert(p0, color, new Vector2(0f, 0f));

@@ -17,9 +17,9 @@ public class bj :MonoBehaviour
 		
 		for (int i=0;i<20;i++)
 		{
-			Transform obj= Instantiate(bjxing);
-			obj.transform.SetParent(transform);
-			obj.transform.localScale = Vector3.one;
+			Transform star= Instantiate(bjxing);
+			star.transform.SetParent(transform);
+			star.transform.localScale = Vector3.one;
 			yield return new WaitForSeconds(1);		
 		}
 		

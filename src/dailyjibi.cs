@@ -13,8 +13,7 @@ public class dailyjibi : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-        dailyjibi jb = transform.GetComponent<dailyjibi>();
-        jinbi.Add(jb);
+        jinbi.Add(transform.GetComponent<dailyjibi>());
         StartCoroutine("zidong");
     }
 
@@ -28,11 +27,11 @@ public class dailyjibi : MonoBehaviour {
     /// </summary>
     public static void dong()
     {
-        foreach (dailyjibi i in jinbi)
+        foreach (dailyjibi coin in jinbi)
         {
-            i.td();
-            i.StopCoroutine("zidong");
-            i.td();
+            coin.td();
+            coin.StopCoroutine("zidong");
+            coin.td();
         }
     }
 

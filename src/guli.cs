@@ -37,13 +37,13 @@ public class guli : MonoBehaviour {
             n = 0;
         }
         int x = UnityEngine.Random.Range(n++, 6);
-        int num = Lnum[x];
+        int spriteIndex = Lnum[x];
         Lnum.RemoveAt(x);
-        Lnum.Insert(0,num);
+        Lnum.Insert(0,spriteIndex);
         
 
         guliimage gp=get();
-        gp.im.sprite = p[num];
+        gp.im.sprite = p[spriteIndex];
         startmove(gp);
     }
 

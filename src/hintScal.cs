@@ -11,10 +11,10 @@ public class hintScal : MonoBehaviour {
         // Scales the two particle objects in proportion to size, using 83 and 66 as reference
         // sizes. For example, a size of 166 scales lizi1 by 2. The object then removes itself
         // after 0.6 seconds.
-        float n = size / 83.0f;
-        float n1 = size / 66.0f;
-        lizi1.localScale = new Vector3(n, 1, n);
-        lizi2.localScale = new Vector3(n1, 1, n1);
+        float scale1 = size / 83.0f;
+        float scale2 = size / 66.0f;
+        lizi1.localScale = new Vector3(scale1, 1, scale1);
+        lizi2.localScale = new Vector3(scale2, 1, scale2);
         Destroy(gameObject, 0.6f);
     }
 }

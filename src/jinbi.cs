@@ -24,9 +24,9 @@ public class jinbi :MonoBehaviour
 		}
 		xianshi();
 	}
-	public void Setcoin(int num)
+	public void Setcoin(int amount)
 	{
-		if (num > 0&&!AD.ad.jiliflag)
+		if (amount > 0&&!AD.ad.jiliflag)
 		{
 			PlaySound.Psound.playsound(2);
 		}
@@ -41,12 +41,11 @@ public class jinbi :MonoBehaviour
 			guanyun.gameObject.SetActive(false);
 			transform.GetComponent<Image>().enabled = false;
 		}		
-		totalJinbi += num;		
+		totalJinbi += amount;		
 		// Reaching exactly zero counts an out-of-hints event in "Nohins" and restarts the prompt.
 		if (totalJinbi ==0)
 		{
-			int value = PlayerPrefs.GetInt("Nohins");
-			PlayerPrefs.SetInt("Nohins", value + 1);
+			PlayerPrefs.SetInt("Nohins", PlayerPrefs.GetInt("Nohins") + 1);
 			if (!isSerch)
 			{
 				StartCoroutine("startact");
@@ -60,14 +59,14 @@ public class jinbi :MonoBehaviour
 	/// Works without a scene instance: reloads the saved total, adds and saves, without updating
 	/// any on-screen text.
 	/// </summary>
-	public static void addcoin(int num)
+	public static void addcoin(int amount)
 	{
 		if (!AD.ad.jiliflag)
 		{
 			PlaySound.Psound.playsound(2);
 		}
 		totalJinbi=PlayerPrefs.GetInt("Totalcoin");
-		totalJinbi += num;
+		totalJinbi += amount;
 		PlayerPrefs.SetInt("Totalcoin", totalJinbi);
 		PlayerPrefs.Save();
 	}
