@@ -383,7 +383,7 @@ public class GameGenerator
     public void GenerateGameWords(List<string> puzzles)
     {
 
-        int mWordNum = 0;
+        int wordCount = 0;
 
         this.words = new char[Math.Max(MAX_WORDS, puzzles.Count)][];
         this.used = new int[Math.Max(MAX_WORDS, puzzles.Count)];
@@ -400,36 +400,35 @@ public class GameGenerator
                 new int[4],new int[4],new int[4],new int[4]
                 ,new int[4],new int[4],new int[4],new int[4]
         };
-        foreach(var atk in puzzles)
+        foreach(var word in puzzles)
         {
             // Words of 15 or more letters, or with a space, are skipped because they cannot fit or
             // be traced in an 11-wide grid. A word already taken is skipped, so no answer repeats.
-            if (atk.Length >= MAX_WORD_LEN || atk.Contains(" ") || Array.Exists(words, w => w != null && new String(w) == atk))
+            if (word.Length >= MAX_WORD_LEN || word.Contains(" ") || Array.Exists(words, w => w != null && new String(w) == word))
             { 
                 continue;
             }
-            words[mWordNum] = atk.ToCharArray();
-            mWordNum++;
+            words[wordCount] = word.ToCharArray();
+            wordCount++;
         }
 
         //定义找8个词 不够 最多尝试1000次
         for (int i = 0, j = 0; i < NEED_TO_FOUND && j < MAX_TRY_COUNT; j++)
         {
-            int c;
             int count = 0;
-            c = RandomUtil.getInt(mWordNum);
+            int c = RandomUtil.getInt(wordCount);
 
-            // Probes forward from a random pick until it finds an unused word. The 50 * mWordNum
+            // Probes forward from a random pick until it finds an unused word. The 50 * wordCount
             // guard only stops the probe once no entry is 0. If every word is used or failed, c
             // keeps a used index and no word is left to place.
             while (used[c] > 0)
             {
                 count++;
                 //随机一堆 如果随满了 找到首次的值
-                if (count > 50 * mWordNum)
+                if (count > 50 * wordCount)
                 {
                     bool stop = true;
-                    for (int index = 0; index < mWordNum; index++)
+                    for (int index = 0; index < wordCount; index++)
                     {
                         if (used[index] == 0)
                         {
@@ -442,7 +441,7 @@ public class GameGenerator
                         break;
                     }
                 }
-                c = (c + 1) % mWordNum;
+                c = (c + 1) % wordCount;
             }
             if (used[c] > 0)
             {
@@ -468,10 +467,9 @@ public class GameGenerator
         {
             for (int j = 0; j < NUM; j++)
             {
-                char atk = this.GameChars[i, j];
                 // Cells that no word claimed are still '\0' and get a random filler letter. Cells
                 // that words claimed keep their letters.
-                if (atk == '\0')
+                if (this.GameChars[i, j] == '\0')
                 {
                     wrapEmptyCharacter(i, j);
                 }
@@ -481,13 +479,13 @@ public class GameGenerator
         this.answerWordsBackUp = new List<string>();
         for (int i = 0; i < AnswerWords.Count; i++)
         {
-            var atk = AnswerWords[i];
+            var word = AnswerWords[i];
             // Keeps the full answer list apart from AnswerWords, so TotalWordCount stays fixed
             // while AnswerWords shrinks as words are found.
-            answerWordsBackUp.Add((string)atk.Clone());
+            answerWordsBackUp.Add((string)word.Clone());
 
             //add the word position
-            answerWordPositionMap.Add(atk, AnswerPosition[i]);
+            answerWordPositionMap.Add(word, AnswerPosition[i]);
         }
     }
 
@@ -525,14 +523,14 @@ public class GameGenerator
     private int placeWord(int word)
     {
         // Marks which of the 8 directions have been tried, so each one is tried at most once.
-        int[] one = new int[8];
+        int[] tried = new int[8];
         int startDir, direction, x, y;
         startDir = direction = RandomUtil.getStartDir(8);
         do//--- 8个方向
         {
-            if (one[direction] == 0)
+            if (tried[direction] == 0)
             {
-                one[direction] = 1;
+                tried[direction] = 1;
                 var ytmp = y = RandomUtil.getY(NUM);
                 // Scans every cell starting from a random row and column and wrapping round, so it
                 // reports failure only after all 11 x 11 starts in every direction.
@@ -626,8 +624,7 @@ public class GameGenerator
 
     private void wrapEmptyCharacter(int i, int j)
     {
-        int rand = RandomUtil.getTmp(size);
-        GameChars[i, j] = store[rand];
+        GameChars[i, j] = store[RandomUtil.getTmp(size)];
     }
 
 

@@ -107,9 +107,9 @@ public class GameModel : Singleton<GameModel>
         TextWriter writer = new StreamWriter(filepath);
         using (writer)
         {
-            WordSearch atk = new WordSearch();
-            atk.PuzzlePacks = PuzzlePackList;
-            serializer.Serialize(writer, atk);
+            WordSearch wordSearch = new WordSearch();
+            wordSearch.PuzzlePacks = PuzzlePackList;
+            serializer.Serialize(writer, wordSearch);
             writer.Close();
         }
     }
@@ -156,7 +156,7 @@ public class GameModel : Singleton<GameModel>
 
     public void Init(List<string> puzzlePackStringList)
     {
-        PuzzlePack atk = null;
+        PuzzlePack pack = null;
 
         foreach (var puzzleString in puzzlePackStringList)
         {
@@ -170,23 +170,23 @@ public class GameModel : Singleton<GameModel>
 				puzzle.addWord(puzzleProperty[i]);
 			}
 
-            if (atk == null || !packName.Equals(atk.Name))
+            if (pack == null || !packName.Equals(pack.Name))
             {
-                if (atk != null)
+                if (pack != null)
                 {
-                    PuzzlePackList.Add(atk);
+                    PuzzlePackList.Add(pack);
                 }
 
-                atk = new PuzzlePack();
-                atk.Name = packName;
+                pack = new PuzzlePack();
+                pack.Name = packName;
             }
 
-            atk.AddPuzzle(puzzle);
+            pack.AddPuzzle(puzzle);
         }
 
         // The loop adds a pack only when the next one starts, so the last pack is added here. These
         // lines throw when there are no lines at all.
-        PuzzlePackList.Add(atk);
+        PuzzlePackList.Add(pack);
         PuzzlePackList[0].CanPlay = true;
         PuzzlePackList[0].Puzzles[0].CanPlay = true;
     }
@@ -222,14 +222,12 @@ public class GameModel : Singleton<GameModel>
 
     private string getPuzzleFileName(PuzzleLanguage language)
     {
-		Dictionary<PuzzleLanguage,string> dictm;
 		Dictionary<PuzzleLanguage,string> puzzlefilename = new Dictionary<PuzzleLanguage, string>();
 		puzzlefilename.Add(PuzzleLanguage.English, "puzzle_en.pack");
 		puzzlefilename.Add(PuzzleLanguage.French, "puzzle_fr.pack");
 		puzzlefilename.Add(PuzzleLanguage.Korean, "puzzle_kr.pack");
-		dictm = puzzlefilename;
         string filename = "puzzle_en.pack";
-		dictm.TryGetValue(language, out filename);
+		puzzlefilename.TryGetValue(language, out filename);
 
         return filename;
     }
@@ -246,10 +244,10 @@ public class GameModel : Singleton<GameModel>
         {
             // On Android the streaming assets path is a URL inside the package and cannot be read
             // with File, so WWW is used. This loop blocks until the download is done.
-            var atk = new WWW(filePath);
-            while (!atk.isDone) { }
+            var www = new WWW(filePath);
+            while (!www.isDone) { }
             var lines = new List<string>();
-            using (StreamReader sr = new StreamReader(new MemoryStream(atk.bytes)))
+            using (StreamReader sr = new StreamReader(new MemoryStream(www.bytes)))
             {
                 while (!sr.EndOfStream)
                 {
@@ -265,18 +263,17 @@ public class GameModel : Singleton<GameModel>
 
     private WordSearch getPlayerData(string filename)
     {
-        XmlSerializer atk = new XmlSerializer(typeof(WordSearch));
-        FileStream sc = new FileStream(getPlayerDataFilePath(filename), FileMode.Open);
-        using (sc)
+        XmlSerializer serializer = new XmlSerializer(typeof(WordSearch));
+        FileStream stream = new FileStream(getPlayerDataFilePath(filename), FileMode.Open);
+        using (stream)
         {
             XmlReaderSettings settings = new XmlReaderSettings();
             // A null resolver stops the reader from loading external DTDs or entities named in the
             // save file.
             settings.XmlResolver = null;
-            using (XmlReader reader = XmlReader.Create(sc, settings))
+            using (XmlReader reader = XmlReader.Create(stream, settings))
             {
-                WordSearch wordSearch1 = (WordSearch)atk.Deserialize(reader);
-                return wordSearch1;
+                return (WordSearch)serializer.Deserialize(reader);
             }
         }
     }
@@ -287,20 +284,20 @@ public class GameModel : Singleton<GameModel>
     /// </summary>
     private void updateRunTimeData()
     {
-        foreach (var packAtk in PuzzlePackList)
+        foreach (var pack in PuzzlePackList)
         {
-            bool atkz = false;
-            foreach (var puzzleAtk in packAtk.Puzzles)
+            bool foundUnsolved = false;
+            foreach (var puzzle in pack.Puzzles)
             {
-            packAtk.CanPlay = true;
-                puzzleAtk.CanPlay = true;
-                if (puzzleAtk.Time <= 0)
+            pack.CanPlay = true;
+                puzzle.CanPlay = true;
+                if (puzzle.Time <= 0)
                 {
-                    atkz = true;
+                    foundUnsolved = true;
                     break;
                 }
             }
-            if (atkz)
+            if (foundUnsolved)
             {
                 break;
             }
@@ -330,9 +327,9 @@ public class GameModel : Singleton<GameModel>
         TextWriter writer = new StreamWriter(filepath);
         using (writer)
         {
-            WordSearch atk = new WordSearch();
-            atk.PuzzlePacks = PuzzlePackList;
-            serializer.Serialize(writer, atk);
+            WordSearch wordSearch = new WordSearch();
+            wordSearch.PuzzlePacks = PuzzlePackList;
+            serializer.Serialize(writer, wordSearch);
             writer.Close();
         }
     }

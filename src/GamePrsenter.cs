@@ -64,9 +64,9 @@ public class GamePrsenter
         updateGameData();
         // The event key is "<language>-<group>" with the child index as value; the same dictionary
         // is reused for the win event.
-        string p = Singleton<UserSettingModel>.Instance.CurrentPuzzleLanguage.ToString() + "-" + SerchData.GroupIndex;
-        string s = SerchData.ChildIndex.ToString();
-        flurrDic.Add(p, s);
+        string key = Singleton<UserSettingModel>.Instance.CurrentPuzzleLanguage.ToString() + "-" + SerchData.GroupIndex;
+        string value = SerchData.ChildIndex.ToString();
+        flurrDic.Add(key, value);
         KHD.SingletonCrossSceneAutoCreate<KHD.FlurryAnalytics>.Instance.LogEventWithParameters("[Game]serchPlayed", flurrDic);
     }
 

@@ -73,8 +73,7 @@ public class LineBoard : MonoBehaviour
         this.endView = endView;
         this.color = color;
         this.drawTemp = true;
-        Vector3 endPoint = getEndPoint(startView, endView);
-        meshLine.points[1].point = endPoint;
+        meshLine.points[1].point = getEndPoint(startView, endView);
         meshLine.color = color;
         // Turning the object off and on again forces the mesh line to redraw with the new end
         // point.
@@ -95,12 +94,12 @@ public class LineBoard : MonoBehaviour
     {
         // Each found answer gets its own line object, which stays on the board for the rest of the
         // round.
-        GameObject lineGameObject = Instantiate(Resources.Load<GameObject>("Prefabs/answerLine"));
-        UIMeshLine meshLine = lineGameObject.GetComponent<UIMeshLine>();
-        meshLine.color = fillColor;
-        meshLine.points[1].point = getEndPoint(startCharView, endCharView);
-        lineGameObject.SetActive(true);
-        lineGameObject.transform.SetParent(gameObject.transform, false);
-        lineGameObject.transform.position = startCharView.GetPosition();
+        GameObject answerLine = Instantiate(Resources.Load<GameObject>("Prefabs/answerLine"));
+        UIMeshLine answerMeshLine = answerLine.GetComponent<UIMeshLine>();
+        answerMeshLine.color = fillColor;
+        answerMeshLine.points[1].point = getEndPoint(startCharView, endCharView);
+        answerLine.SetActive(true);
+        answerLine.transform.SetParent(gameObject.transform, false);
+        answerLine.transform.position = startCharView.GetPosition();
     }
 }

@@ -20,8 +20,8 @@ public class TargetPointModel {
 			// (0,0), end (3,2) is about 33.7°, nearest 45°, giving (3,3).
 			int deltaX = endPoint.x - startPoint.x;
 			int deltaY = endPoint.y - startPoint.y;
-			double radius = Math.Atan2(deltaY, deltaX);
-			double angle = radianToDegree(radius);
+			double radian = Math.Atan2(deltaY, deltaX);
+			double angle = radianToDegree(radian);
 			double minAngleDelta = int.MaxValue;
 			int minDeltaIndex = 0;
 			// 判断x或者y,按照一次项计算或者按照斜率g计算，方便计算
