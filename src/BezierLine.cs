@@ -74,30 +74,30 @@ public class BezierLine:MaskableGraphic, IMeshModifier
 
 		for (int i = 0; i < points.Length - 1; i++)
 		{	
-			int num=0;
+			int colorIndex=0;
 
 			// Fixed indices near eighths of 100: with SegmentNum 100 both ends use colour 0 and
 			// the middle colour 3. Other SegmentNum values are not rescaled.
 			if(i>87)
-				num=0;
+				colorIndex=0;
 			else if(i>75)
-				num=1;
+				colorIndex=1;
 			else if(i>62)
-				num=2;
+				colorIndex=2;
 			else if(i>50)
-				num=3;
+				colorIndex=3;
 			else if(i>37)
-				num=3;
+				colorIndex=3;
 			else if(i>25)
-				num=2;
+				colorIndex=2;
 			else if(i>12)
-			num=1;
-				Color c = colorArray [num];
+			colorIndex=1;
+				Color c = colorArray [colorIndex];
 				MakeQuad( vh, points [i], points [i + 1], c, c ,null);
 		}
 
 	}
-	Vector3 getLocal(Vector3 point)
+	Vector3 getWorldPoint(Vector3 point)
 	{
 		// TransformPoint converts from this transform's local space to world space.
 		return this.transform.TransformPoint(point);
@@ -148,12 +148,12 @@ public class BezierLine:MaskableGraphic, IMeshModifier
 
 	public Vector3 getPoint(float t)
 	{
-		return CalculateCubicBezierPoint(t,StartPoint,MiddlePoint,EndPoint);
+		return CalculateQuadraticBezierPoint(t,StartPoint,MiddlePoint,EndPoint);
 	}
 
     /// 通过求取差值得到贝塞尔曲线的点  The points of the Bessel curve are obtained by calculating the difference
     //起点到终点直线内插法 Starting the end point line interpolation
-    static Vector3 CalculateCubicBezierPoint(float t, Vector3 p0, Vector3 p1, Vector3 p2)
+    static Vector3 CalculateQuadraticBezierPoint(float t, Vector3 p0, Vector3 p1, Vector3 p2)
 	{
 		// Quadratic Bezier (1-t)²·p0 + 2(1-t)t·p1 + t²·p2: p0 (0,0), p1 (0,10), p2 (10,0) at t 0.5
 		// gives (2.5,5).
@@ -179,8 +179,7 @@ public class BezierLine:MaskableGraphic, IMeshModifier
 		for (int i = 1; i <= segmentNum; i++)
 		{
 			float t = i / (float)segmentNum;
-			Vector3 pixel = CalculateCubicBezierPoint(t, startPoint, controlPoint, endPoint);
-			path[i-1] = pixel;
+			path[i-1] = CalculateQuadraticBezierPoint(t, startPoint, controlPoint, endPoint);
 		}
 		return path;
 	}

@@ -45,8 +45,7 @@ public class ScrollViewAdapter : MonoBehaviour {
         }
         for(int i=1;i<11;i++)
         {
-            Sprite tmp = Resources.Load<Sprite>("new/g" + i.ToString());
-            bjsprite[i -1] = tmp;           
+            bjsprite[i -1] = Resources.Load<Sprite>("new/g" + i.ToString());
         }
 
     }
@@ -78,12 +77,12 @@ public class ScrollViewAdapter : MonoBehaviour {
         weizhitiaoz(packs.Count);
     }
 
-    void weizhitiaoz(int num)
+    void weizhitiaoz(int count)
     {
         Vector2 size = content.sizeDelta;
         // Each row takes 160 units, minus 20 for the last gap, e.g. 5 rows give 780; tuiSong adds
         // 184.
-        size.y = num*160-20;
+        size.y = count*160-20;
 		if(tuiSong!=null)
 		{
 			size.y += 184;
@@ -136,12 +135,12 @@ public class ScrollViewAdapter : MonoBehaviour {
     /// 创建第1个列表Item，包含该大类的名称、计数信息
     /// </summary>
     /// <returns>The primary item view.</returns>
-    /// <param name="gameObject">Game object.</param>
+    /// <param name="item">Item.</param>
     /// <param name="pack">Pack.</param>
     /// <param name="itemIndex">Item index.</param>
-    private PuzzlePackView initPrimaryItemView(GameObject gameObject, PrimaryDirectory pack, int itemIndex)
+    private PuzzlePackView initPrimaryItemView(GameObject item, PrimaryDirectory pack, int itemIndex)
     {
-        PuzzlePackView view = new PuzzlePackView(gameObject.transform);
+        PuzzlePackView view = new PuzzlePackView(item.transform);
         view.name.text = pack.Name;
         view.counts.text = string.Format("{0}{1}", pack.Size, Language.LanguageService.Instance.GetStringByKey("puzzles", string.Empty));
         // Icons and backgrounds repeat by index, e.g. item 12 gets icon 1 and background 2.
@@ -176,12 +175,12 @@ public class ScrollViewAdapter : MonoBehaviour {
     /// 创建第2个列表Item，包含该小关卡名称、开始时间等信息
     /// </summary>
     /// <returns>The second item lock view.</returns>
-    /// <param name="gameObject">Game object.</param>
+    /// <param name="item">Item.</param>
     /// <param name="secondDirecory">Second direcory.</param>
     /// <param name="itemIndex">Item index.</param>
-    private PuzzleLockView initSecondItemLockView(GameObject gameObject, SecondDirectory secondDirecory, int itemIndex)
+    private PuzzleLockView initSecondItemLockView(GameObject item, SecondDirectory secondDirecory, int itemIndex)
     {
-        PuzzleLockView view = new PuzzleLockView(gameObject.transform);
+        PuzzleLockView view = new PuzzleLockView(item.transform);
         // The background repeats by category index like the category row's, e.g. category 12
         // uses bjsprite[2].
         view.initBase(secondDirecory, itemIndex, bjsprite[selectedIndex % bjsprite.Length]);
@@ -189,9 +188,9 @@ public class ScrollViewAdapter : MonoBehaviour {
         return view;
     }
 
-    private PuzzleUnLockView initSecondItemUnlockView(GameObject gameObject, SecondDirectory secondDirecory, int itemIndex)
+    private PuzzleUnLockView initSecondItemUnlockView(GameObject item, SecondDirectory secondDirecory, int itemIndex)
     {
-        PuzzleUnLockView view = new PuzzleUnLockView(gameObject.transform);
+        PuzzleUnLockView view = new PuzzleUnLockView(item.transform);
         view.initBase(secondDirecory, itemIndex, bjsprite[selectedIndex % bjsprite.Length]);
         if (secondDirecory.Time > 0)
         {
@@ -207,10 +206,10 @@ public class ScrollViewAdapter : MonoBehaviour {
             view.name.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
         }
         
-        Sprite[] tmp = gameScore.getScoreStars(secondDirecory.Time);
-        for (int i = 0; i < tmp.Length; i++)
+        Sprite[] scoreStars = gameScore.getScoreStars(secondDirecory.Time);
+        for (int i = 0; i < scoreStars.Length; i++)
         {
-            view.stars[i].overrideSprite = tmp[i];
+            view.stars[i].overrideSprite = scoreStars[i];
         }
 
         var button = view.rootView.GetComponent<Button>();
@@ -226,9 +225,9 @@ public class ScrollViewAdapter : MonoBehaviour {
     /// </summary>
     private string getTimeString(int time)
     {
-        int minus = time / 60;
+        int minutes = time / 60;
         int seconds = time % 60;
-        return string.Format("{0:d}:{1:d2}", minus, seconds);
+        return string.Format("{0:d}:{1:d2}", minutes, seconds);
     }
 
     /// <summary>
@@ -284,11 +283,11 @@ public class ScrollViewAdapter : MonoBehaviour {
             iconBg = rootView.Find("mask/bg").GetComponent<Image>();
         }
 
-        public void initBase(SecondDirectory secondDirecory, int itemIndex,Sprite color)
+        public void initBase(SecondDirectory secondDirecory, int itemIndex,Sprite background)
         {
             name.text = secondDirecory.Name;
             number.text = (itemIndex + 1).ToString();
-            iconBg.sprite =color;
+            iconBg.sprite =background;
         }
     }
 
@@ -325,7 +324,7 @@ public class ScrollViewAdapter : MonoBehaviour {
             var star1 = rootView.Find("detail/stars/star1").GetComponent<Image>();
             var star2 = rootView.Find("detail/stars/star2").GetComponent<Image>();
             var star3 = rootView.Find("detail/stars/star3").GetComponent<Image>();
-            stars = new Image[3] { star1, star2, star3 };
+            stars = new Image[] { star1, star2, star3 };
         }
     }
 }

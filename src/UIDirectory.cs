@@ -109,8 +109,7 @@ public class UIDirectory : MonoBehaviour {
         if (puzzles != null) {
             foreach (var puzzle in puzzles) {
 
-                var obj = new SecondDirectory(puzzle.Name, puzzle.Time, puzzle.CanPlay);
-                list.Add(obj);
+                list.Add(new SecondDirectory(puzzle.Name, puzzle.Time, puzzle.CanPlay));
             }
         }
 

@@ -34,25 +34,25 @@ public class UISettingDialog : MonoBehaviour {
 
     public void Show()
     {
-        GameObject selectedLanguage;
+        GameObject languageItem;
 
         // Any language without its own case falls back to the English item.
         switch (Singleton<UserSettingModel>.Instance.CurrentPuzzleLanguage)
         {
             case PuzzleLanguage.French:
-                selectedLanguage = LanguageFrance;
+                languageItem = LanguageFrance;
                 break;
             case PuzzleLanguage.Korean:
-                selectedLanguage = LanguageKorean;
+                languageItem = LanguageKorean;
                 break;
             case PuzzleLanguage.English:
             default:
-                selectedLanguage = LanguageUK;
+                languageItem = LanguageUK;
                 break;
         }
 
         // 显示已选择的语言标志
-        showLanguageSetting(Singleton<UserSettingModel>.Instance.CurrentPuzzleLanguage, selectedLanguage);
+        showLanguageSetting(Singleton<UserSettingModel>.Instance.CurrentPuzzleLanguage, languageItem);
         DialogAnimationTool.Show(transform);
 
 		//Sound

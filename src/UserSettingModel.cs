@@ -36,14 +36,13 @@ public class UserSettingModel : Singleton<UserSettingModel>
 	protected override UserSettingModel Init()
 	{
 		_soundOn = PlayerPrefsPlus.GetBool("sound", true);
-		_currentPuzzleLanguage = (PuzzleLanguage)PlayerPrefs.GetInt( "puzzle_language", 0);
+		_currentPuzzleLanguage = (PuzzleLanguage)PlayerPrefs.GetInt( "puzzle_language", Constants.DEFAULT_PUZZLE_LANGUAGE);
 		return this;
 	}
 
     internal void toggleSound()
     {
-        bool soundOn = !_soundOn;
-        SoundOn = soundOn;
+        SoundOn = !_soundOn;
 
     }
 }

@@ -12,7 +12,7 @@ namespace Assets.Scripts.main
         /// </summary>
         internal void onStart()
         {
-            float showProgress = 0;
+            float progressSum = 0;
             int maxPackCount = Singleton<GameModel>.Instance.PuzzlePackList.Count;
             int showPackIndex = 0;
             for (int i = 0; i < maxPackCount; i++)
@@ -34,12 +34,12 @@ namespace Assets.Scripts.main
                 }
                 // Packs after the first one that cannot be played are never added, but the sum is
                 // still divided by the total pack count.
-                showProgress += pack.CompletedRadio;
+                progressSum += pack.CompletedRadio;
             }
 
-            float showTotalProgress = Singleton<GameModel>.Instance.PuzzlePackList[showPackIndex].CompletedRadio;
+            float packProgress = Singleton<GameModel>.Instance.PuzzlePackList[showPackIndex].CompletedRadio;
 
-            uimain.ShowPackProgress(showPackIndex, showTotalProgress, showProgress / maxPackCount);
+            uimain.ShowPackProgress(showPackIndex, packProgress, progressSum / maxPackCount);
         }
 
         public MainPresenter(UIMain uiMain)
