@@ -80,8 +80,8 @@ public class AD : MonoBehaviour
         }
         AndroidJavaObject js = new AndroidJavaObject("com.renvivex.myfc.MainActivity");
 
-        string ss = js.Call<string>("getDeviceBrand");
-        if (ss == "Sony")
+        string brand = js.Call<string>("getDeviceBrand");
+        if (brand == "Sony")
         {
             return true;
         }
@@ -116,13 +116,13 @@ public class AD : MonoBehaviour
     }
     public bool guangao()
     {
-        bool toggle = false;
+        bool shown = false;
         // Interstitials show only past level 10, and never on levels 34 or 54.
         if (PlayerPrefs.GetInt("hsales") < 2 && ShareClass.guan > 10 && ShareClass.guan != 34 && ShareClass.guan != 54)
         {
-            toggle = adshow(1);
+            shown = adshow(1);
         }
-        return toggle;
+        return shown;
     }
 
     /// <summary>
@@ -137,12 +137,12 @@ public class AD : MonoBehaviour
     }
     public bool adshow(int i)
     {
-        bool toggle = false;
+        bool shown = false;
         if (PlayerPrefs.GetInt("hsales") != 2)
         {
-            toggle = ConfigUtilityClient.showInter(i);
+            shown = ConfigUtilityClient.showInter(i);
         }
-        return toggle;
+        return shown;
     }
     /// <summary>
     /// Clears hascash because a shown video is used up; cache() must run again before the next one.
@@ -158,8 +158,7 @@ public class AD : MonoBehaviour
     {//设置免费奖励交代时间
         // The cooldown in Freepanl.free reads this timestamp back with Convert.ToDateTime, so the
         // format must stay parseable.
-        string str = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-        PlayerPrefs.SetString("Freetime", str);
+        PlayerPrefs.SetString("Freetime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
         // jiliflag is true only while the reward is being applied.
         jiliflag = true;
         if (is_space)

@@ -25,34 +25,33 @@ public class Daily : MonoBehaviour {
 	
 	public void isdadly()
 	{
-		bool flag=false;
+		bool show=false;
 		if(!PlayerPrefs.HasKey("Space_date"))
 		{
 			PlayerPrefs.SetString ("Space_date" ,DateTime.Now.ToShortDateString ());
-			flag=true;
+			show=true;
 		}else
 		{
 			// Compares short date strings, so one spin per calendar day, in the device's date
 			// format.
-			string s1=System.DateTime.Now.ToShortDateString ();
-			string s2=PlayerPrefs.GetString("Space_date");
-			DateTime d1=Convert.ToDateTime(s2);
-			DateTime d2=Convert.ToDateTime(s1);
+			string today=System.DateTime.Now.ToShortDateString ();
+			DateTime last=Convert.ToDateTime(PlayerPrefs.GetString("Space_date"));
+			DateTime now=Convert.ToDateTime(today);
 			
-			TimeSpan sp=d2-d1;
+			TimeSpan sp=now-last;
 			if(sp.Days>0) //当天开一次
 			{
-				PlayerPrefs.SetString("Space_date",s1);
-				flag=true;	
+				PlayerPrefs.SetString("Space_date",today);
+				show=true;	
 			}else
 			{
-				flag=false;
+				show=false;
 			}		
 
 			
 		}
 		
-		if (flag) 
+		if (show) 
 		{
 
 			ShareClass.zhepanl.SetActive(true);
@@ -132,9 +131,9 @@ public class Daily : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Reel n scrolls d=20+5n steps, slowing in the last five, and lands on num at the final step.
+	/// Reel n scrolls d=20+5n steps, slowing in the last five, and lands on digit at the final step.
 	/// </summary>
-	private IEnumerator zhunandong(int n,int num)
+	private IEnumerator zhunandong(int n,int digit)
 	{
 		int i=0;
 		int x=240*(n-1);
@@ -172,7 +171,7 @@ public class Daily : MonoBehaviour {
 			
 			if(i==d-1)
 			{
-				z=num;
+				z=digit;
 			}else
 			{
 				z=randif(z);

@@ -7,7 +7,7 @@ using TORVONO;
 
 public class Dailyreward : MonoBehaviour
 {
-    int[] num;
+    int[] coins;
     public Sprite[] image;
     public GameObject[] now, ze, tian;
     public Text[] ctext;
@@ -22,15 +22,15 @@ public class Dailyreward : MonoBehaviour
         // every day.
         if (PlayerPrefs.GetFloat("lbanben") == 2.15f)
         {
-            num = new int[] { 1, 1, 1, 2, 2, 2, 3 };
+            coins = new int[] { 1, 1, 1, 2, 2, 2, 3 };
         }
         else
         {
-            num = new int[] { 1, 1, 1, 1, 1, 1, 1 };
+            coins = new int[] { 1, 1, 1, 1, 1, 1, 1 };
         }
         for (int i = 0; i < 7; i++)
         {
-            ctext[i].text = "x " + num[i].ToString();
+            ctext[i].text = "x " + coins[i].ToString();
         }
         for (int i = 0; i < n; i++)
         {
@@ -45,13 +45,13 @@ public class Dailyreward : MonoBehaviour
 
     public void rewardf()
     {
-        bool toggle = false;
+        bool show = false;
         if (!PlayerPrefs.HasKey("date"))
         {//第一次启动
             PlayerPrefs.SetString("date", DateTime.Now.ToShortDateString());
             PlayerPrefs.SetInt("signNum", 0);
             n = 0;
-            toggle = true;
+            show = true;
         }
         else
         {
@@ -65,7 +65,7 @@ public class Dailyreward : MonoBehaviour
             TimeSpan spanTime = nowTime - lastTime;
             if (spanTime.Days == 0)
             {//同一天
-                toggle = false;
+                show = false;
             }
             else if (spanTime.Days == 1)
             {
@@ -77,23 +77,23 @@ public class Dailyreward : MonoBehaviour
                     n = 0;
                 }
                 PlayerPrefs.SetInt("signNum", n);
-                toggle = true;
+                show = true;
             }
             else
             {//隔天
                 // Missing a day, or a clock set back, restarts the streak at day one.
                 n = 0;
                 PlayerPrefs.SetInt("signNum", n);
-                toggle = true;
+                show = true;
             }
             // The date is saved only when a reward is offered, so a later visit on the same day
             // shows nothing.
-            if (toggle)
+            if (show)
             {//设置响应时间为当前时间
                 PlayerPrefs.SetString("date", nowm);
             }
         }
-        if (toggle)
+        if (show)
         {
             DialogAnimationTool.Show(transform);
         }
@@ -105,7 +105,7 @@ public class Dailyreward : MonoBehaviour
         now[n].GetComponent<Image>().sprite = image[0];
         ze[n].SetActive(true);
         tian[n].SetActive(false);
-        jinbi.addcoin(num[n]);
+        jinbi.addcoin(coins[n]);
         FlurryAnalytics.Instance.LogEvent("[Dailyreward]sign");
         StartCoroutine(Sn());
     }

@@ -18,13 +18,13 @@ public class Freepanl : MonoBehaviour
     public Text freet;
     public Button jiliobj;
     public GameObject rateobj;
-    Transform obj;
+    Transform clone;
     Freepanl myf;
     string time;
     public void freeAction()
     {
         // The analytics label names the offers shown: video only, rating only, or both.
-        string[] s_s = new string[] { "jili", "rate", "all" };
+        string[] labels = new string[] { "jili", "rate", "all" };
 
         int n_n = -1;
         bool jiliflag, rateflag;
@@ -79,11 +79,11 @@ public class Freepanl : MonoBehaviour
         {
             AD.ad.is_space = false;
             // The clone is what gets shown and animated; this instance stays as the template.
-            obj = Instantiate(this.transform, DialogAnimationTool.zhepanl.transform, true);
-            obj.localPosition = Vector3.zero;
-            obj.localScale = Vector3.zero;
-            obj.GetComponent<RectTransform>().sizeDelta = new Vector2(700, h);
-            myf = obj.GetComponent<Freepanl>();
+            clone = Instantiate(this.transform, DialogAnimationTool.zhepanl.transform, true);
+            clone.localPosition = Vector3.zero;
+            clone.localScale = Vector3.zero;
+            clone.GetComponent<RectTransform>().sizeDelta = new Vector2(700, h);
+            myf = clone.GetComponent<Freepanl>();
             AD.ad.freePanl = myf;
             myf.jiliobj.gameObject.SetActive(jiliflag);
             myf.rateobj.SetActive(rateflag);
@@ -93,7 +93,7 @@ public class Freepanl : MonoBehaviour
                 myf.free();
             }
             var parameters = new Dictionary<string, string>();
-            parameters.Add("Freepanlload", s_s[!rateflag ? 0 : jiliflag ? 2 : 1]);
+            parameters.Add("Freepanlload", labels[!rateflag ? 0 : jiliflag ? 2 : 1]);
             FlurryAnalytics.Instance.LogEventWithParameters("[Freepanl]", parameters);
         }
     }
@@ -102,7 +102,7 @@ public class Freepanl : MonoBehaviour
     {
         if (n)
         {
-            obj.DOScale(Vector3.one, 0.3f);
+            clone.DOScale(Vector3.one, 0.3f);
         }
         else
         {
@@ -175,7 +175,7 @@ public class Freepanl : MonoBehaviour
         DateTime lastTime = Convert.ToDateTime(time);
         TimeSpan spanTime = DateTime.Now - lastTime;
         // Remaining cooldown, e.g. 1000 s after the video leaves 2600 s, shown as 00:43:20.
-        int spanSecond = (int)3600 - (int)spanTime.TotalSeconds;///*方法一：规定时间为一小时
+        int spanSecond = 3600 - (int)spanTime.TotalSeconds;///*方法一：规定时间为一小时
         int m = 0, s = 0, h = 0;
         while (spanSecond > 0)
         {

@@ -30,8 +30,7 @@ public class GameData : MonoBehaviour {
 			PlayerPrefs.DeleteKey("FinishWord");
 			// The deleted key is "Ew" followed by the current space finish count, e.g. "Ew12" when
 			// space_finishnum is 12.
-			string s="Ew"+PlayerPrefs.GetInt("space_finishnum");
-			PlayerPrefs.DeleteKey(s);
+			PlayerPrefs.DeleteKey("Ew"+PlayerPrefs.GetInt("space_finishnum"));
 		}
 	}
 
@@ -42,8 +41,8 @@ public class GameData : MonoBehaviour {
 	/// </summary>
 	private void getOldVersionHintCount(){
 		AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");  
-		AndroidJavaObject myObject = jc.GetStatic<AndroidJavaObject>("currentActivity");
-		AndroidJavaObject sp = myObject.Call<AndroidJavaObject>("getSharedPreferences","award_point_table",0);
+		AndroidJavaObject activity = jc.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject sp = activity.Call<AndroidJavaObject>("getSharedPreferences","award_point_table",0);
 		int n=sp.Call<int>("getInt","ap",0);
 		// A stored 0 (or a missing entry) becomes a starting balance of 8 coins.
 		if(n==0){
@@ -56,8 +55,7 @@ public class GameData : MonoBehaviour {
 		if (ispayoff) {
 			PlayerPrefs.SetInt ("hsales", 2);
 		}
-		bool istv = sp.Call<bool>("getBoolean","adblk2",false);
-		if(istv){
+		if(sp.Call<bool>("getBoolean","adblk2",false)){
 			PlayerPrefs.SetInt("rted",1);
 		}
 	}

@@ -17,31 +17,31 @@ public class Sales : MonoBehaviour {
 	public static bool salesflag;
 	public float scal=1;
 
-	private static int num=0;
+	private static int tier=0;
 	// Use this for initialization
 	void Start () {
-		// A static num keeps the tier chosen by random() across scene loads; the stored value is
-		// read only while num is 0.
-		if (num == 0) {
-			num = PlayerPrefs.GetInt ("sales");
+		// A static tier keeps the tier chosen by random() across scene loads; the stored value is
+		// read only while tier is 0.
+		if (tier == 0) {
+			tier = PlayerPrefs.GetInt ("sales");
 		}
-		Debug.Log (num);
-		// num must be 1-4 here. A stored 0 (no random() yet) would index -1.
-		string n1=jstr[num-1].ToString();
-		string n2=jlstr[num-1].ToString();
-		if(num==1&&ReadPuzzle.isindia){
-			n1="1.99";
-			n2="2.99";
+		Debug.Log (tier);
+		// tier must be 1-4 here. A stored 0 (no random() yet) would index -1.
+		string nowPrice=jstr[tier-1].ToString();
+		string lastPrice=jlstr[tier-1].ToString();
+		if(tier==1&&ReadPuzzle.isindia){
+			nowPrice="1.99";
+			lastPrice="2.99";
 		}
 
-		more.text=off[num-1];
-		hints.text="x "+hstr[num-1].ToString();
-		Moneynow.text=string.Format("Now Only  $<color=#FFFF33>{0}</color> !!",n1);
-		Moneylast.text="$"+n2;
+		more.text=off[tier-1];
+		hints.text="x "+hstr[tier-1].ToString();
+		Moneynow.text=string.Format("Now Only  $<color=#FFFF33>{0}</color> !!",nowPrice);
+		Moneylast.text="$"+lastPrice;
 	}
 	public static void random(){
-		num=UnityEngine.Random.Range(1,5);
-		PlayerPrefs.SetInt ("sales", num);
+		tier=UnityEngine.Random.Range(1,5);
+		PlayerPrefs.SetInt ("sales", tier);
 	}
 	public void Doaction(bool n){
 		if (n == true) {
@@ -55,9 +55,9 @@ public class Sales : MonoBehaviour {
 	public void buy(){
 		ShareClass.Pause = true;
 		// Product IDs 6-9 match the four tiers, as in Offsales.
-		int n=num+5;
+		int n=tier+5;
 		PlaySound.Psound.playsound (0);
-		UnityInAppsIntegration.Appcoin = hstr [num - 1];
+		UnityInAppsIntegration.Appcoin = hstr [tier - 1];
 		UnityInAppsIntegration.THIS.BuyProductID(n);
 		StartCoroutine (ator());
 	}

@@ -74,11 +74,11 @@ public class ShareClass
 	/// </summary>
 	public static bool IfNotAndroid()
 	{
-		bool result = Application.platform == RuntimePlatform.Android;
-		if (!result) {
+		bool isAndroid = Application.platform == RuntimePlatform.Android;
+		if (!isAndroid) {
 			Debug.LogWarning ("You must run the demo on Android device or emulator to work");
 		}
-		return !result;
+		return !isAndroid;
 	}
 
 	/// <summary>

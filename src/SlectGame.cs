@@ -71,8 +71,7 @@ public class SlectGame : MonoBehaviour
         Singleton<GameModel>.Instance.transferGameData();
 		jinbi.isSerch = true;
         AD.ad.gameid = 2;
-        PuzzleLanguage _gameLanguage = Singleton<UserSettingModel>.Instance.CurrentPuzzleLanguage;
-        Singleton<GameModel>.Instance.Init(_gameLanguage);
+        Singleton<GameModel>.Instance.Init(Singleton<UserSettingModel>.Instance.CurrentPuzzleLanguage);
 		SceneManager.LoadScene("main");
 	}
 }
