@@ -38,9 +38,9 @@ public class PuzzlePack
         get
         {
             int count = 0;
-            foreach (var pack in Puzzles)
+            foreach (var puzzle in Puzzles)
             {
-                count += pack.Time > 0 ? 1 : 0;
+                count += puzzle.Time > 0 ? 1 : 0;
             }
             // Share of puzzles that have a best time, for example 3 of 12 gives 0.25. An empty
             // pack gives NaN, because 0 / 0 in float is not a number.
