@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 1: boot and mode choice.</summary>
+/// <summary>Boot and mode choice.</summary>
 public class BootTests : GameTest
 {
     [Theory]

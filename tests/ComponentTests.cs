@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using WSUtils;
 using Xunit;
 
-/// <summary>Jobs 22 to 25: meshes, effects, Android bridges, utilities.</summary>
+/// <summary>Meshes, effects, Android bridges, utilities.</summary>
 public class ComponentTests : SharedTest
 {
     private static T Sized<T>(float w, float h) where T : Graphic

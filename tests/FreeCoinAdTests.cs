@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 4 and 5: free coins for a video or a rating, and the ads.</summary>
+/// <summary>Free coins for a video or a rating, and the ads.</summary>
 public class FreeCoinAdTests : SharedTest
 {
     /// <summary>The free coins panel template: the video button with its time text, and the rate button.</summary>

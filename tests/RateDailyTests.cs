@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 6 and 7: rating, feedback and store links; daily rewards (the space spin is played with its start screen in SpaceTests).</summary>
+/// <summary>Rating, feedback and store links; daily rewards (the space spin is played with its start screen in SpaceTests).</summary>
 public class RateDailyTests : SharedTest
 {
     private const string Store = "http://play.google.com/store/apps/details?id=";

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Word search jobs 8 to 13 and the search button of job 1, played through the scenes.</summary>
+/// <summary>Word search, and the search button of the mode choice, played through the scenes.</summary>
 public class SearchTests : GameTest
 {
     private static GameModel Model { get { return Singleton<GameModel>.Instance; } }
@@ -42,7 +42,7 @@ public class SearchTests : GameTest
         Assert.Equal(new[] { "Fruits", "Légumes", "Desserts" }, Model.PuzzlePackList[1].Puzzles.Select(p => p.Name));
     }
 
-    // Job 8 and 9: the main screen with its settings dialog.
+    // The main screen with its settings dialog.
 
     private static UIMain MainScene(out UISettingDialog settings)
     {
@@ -159,7 +159,7 @@ public class SearchTests : GameTest
         Assert.False(DialogAnimationTool.zhepanl.activeSelf);
     }
 
-    // Job 10: the directory.
+    // The directory.
 
     private static ScrollViewAdapter DirectoryScene()
     {
@@ -244,7 +244,7 @@ public class SearchTests : GameTest
         Assert.Equal("WordSearch", Scene);
     }
 
-    // Jobs 11 to 13: a round, its hints and the win screen.
+    // A round, its hints and the win screen.
 
     private static GameObject MeshLine(string name, GameObject parent)
     {

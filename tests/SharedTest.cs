@@ -1,4 +1,4 @@
-// Helpers for the tests of the shared panels and components (jobs 2-7, 22-25).
+// Helpers for the tests of the shared panels and components.
 using System.Reflection;
 using GoogleMobileAds.Api;
 using UnityEngine;

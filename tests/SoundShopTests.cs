@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 2 and 3: the sound setting, the coin shops and purchases.</summary>
+/// <summary>The sound setting, the coin shops and purchases.</summary>
 public class SoundShopTests : SharedTest
 {
     [Fact]

@@ -6,7 +6,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 19-21: the space mode's start, pack pages, level list, level screen, hints, menu and offers.</summary>
+/// <summary>The space mode's start, pack pages, level list, level screen, hints, menu and offers.</summary>
 public class SpaceTests : GameTest
 {
     private static hintBtnshake hintShake;

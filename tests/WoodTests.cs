@@ -129,7 +129,7 @@ public abstract class WoodTest : GameTest
     protected string SlotText() { return string.Concat(Slots().Select(v => v.text.text)); }
 }
 
-/// <summary>Job 15: play a level.</summary>
+/// <summary>Play a level.</summary>
 public class WoodPlayTests : WoodTest
 {
     [Fact]
@@ -274,7 +274,7 @@ public class WoodPlayTests : WoodTest
     }
 }
 
-/// <summary>Job 16: hint and stuck detection.</summary>
+/// <summary>Hint and stuck detection.</summary>
 public class WoodHintTests : WoodTest
 {
     [Fact]
@@ -316,7 +316,7 @@ public class WoodHintTests : WoodTest
     }
 }
 
-/// <summary>Job 17: prize wheel.</summary>
+/// <summary>Prize wheel.</summary>
 public class WoodWheelTests : WoodTest
 {
     [Theory]
@@ -369,7 +369,7 @@ public class WoodWheelTests : WoodTest
     }
 }
 
-/// <summary>Job 18: tutorial.</summary>
+/// <summary>Tutorial.</summary>
 public class WoodTutorialTests : WoodTest
 {
     [Fact]
@@ -413,7 +413,7 @@ public class WoodTutorialTests : WoodTest
     }
 }
 
-/// <summary>Job 14: home, pages and groups.</summary>
+/// <summary>Home, pages and groups.</summary>
 public class WoodMenuTests : WoodTest
 {
     [Fact]
@@ -518,7 +518,7 @@ public class WoodMenuTests : WoodTest
     }
 }
 
-/// <summary>The rules the wood jobs rest on.</summary>
+/// <summary>The rules the wood mode rests on.</summary>
 public class WoodRuleTests : WoodTest
 {
     [Theory]
