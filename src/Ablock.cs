@@ -75,14 +75,14 @@ public class Ablock : MonoBehaviour
         PlaySound.Psound.playsound(1);
         int n = AblocKs.Count;
         var bcolor = new Color(161f / 255f, 230f / 255f, 230f / 255f, 1.0f);
-        bool isfinish = false;
+        bool changed = false;
         if (n == 0)
         {//第一次添加
             _image.sprite = image[1];
             vtext.color = bcolor;
             zhengdong();
             AblocKs.Add(this);
-            isfinish = true;
+            changed = true;
         }
         else
         {
@@ -99,15 +99,14 @@ public class Ablock : MonoBehaviour
                 _ablock._image.sprite = image[0];
                 _ablock.vtext.color = Color.white;
                 _ablock.Dropnum = 0;
-                isfinish = true;
+                changed = true;
             }
             else if (Mathf.Abs(index_.x - position.x) < 2 && Mathf.Abs(index_.y - position.y) < 2)
             {
 
                 for (int i = 0; i < AblocKs.Count; i++)
                 {
-                    Ablock one = AblocKs[i];
-                    if (one == this)
+                    if (AblocKs[i] == this)
                     {
                         //不能重复选择
                         return;
@@ -120,12 +119,12 @@ public class Ablock : MonoBehaviour
                 _image.sprite = image[1];
                 vtext.color = bcolor;
                 zhengdong();
-                isfinish = true;
+                changed = true;
             }
 
         }
         // The word text refreshes only when the path actually changed.
-        if (isfinish)
+        if (changed)
         {
             gamecontrol.GetComponent<GameControl>().genxingText();
         }

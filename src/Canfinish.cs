@@ -26,23 +26,20 @@ public class Canfinish
         if (g != guan)
         {
             g = guan;
-            string str_t = PlayerPrefs.GetString("jie" + guan.ToString());
-            string[] str_s = str_t.Split(';');
-            jie = new List<string>(str_s);
+            jie = new List<string>(PlayerPrefs.GetString("jie" + guan.ToString()).Split(';'));
         }
         now.Clear();
         foreach (string str in jie)
         {
             Debug.LogError(str);
-            string[] str_s = str.Split(',');
 			//注意深拷贝
-            now.Add(new List<string>(str_s));
+            now.Add(new List<string>(str.Split(',')));
         }
     }
-    public bool panduan(List<string> str)
+    public bool panduan(List<string> letters)
     {
         //已选择的单词
-        foreach (string str_e in str)
+        foreach (string letter in letters)
         {
 			//已选择的每个字母				
             for (int i = now.Count - 1; i >= 0; i--)				
@@ -52,7 +49,7 @@ public class Canfinish
                 {
                     now[i].RemoveAt(0);
                 }
-                if (now[i].Count == 0 || now[i][0] != str_e)
+                if (now[i].Count == 0 || now[i][0] != letter)
                 {	//目标字母没有出现在存储单词中就删除它
                     now.RemoveAt(i);
                 }
@@ -68,8 +65,7 @@ public class Canfinish
         {
             for (int i = 0; i < now.Count; i++)
             {
-                string aa = string.Join(",", now[i].ToArray());
-                Debug.LogError(aa);
+                Debug.LogError(string.Join(",", now[i].ToArray()));
             }
             return true;
         }

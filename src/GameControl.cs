@@ -124,8 +124,8 @@ public class GameControl : MonoBehaviour {
 		C_Value = new string[Anum];
 		Valueobj = new ValueObj[Anum];
 		keyobj = new Ablock[Anum];
-		var size = Gameimage.rect.size;
-		Gsize = size.x > size.y ? size.y : size.x;
+		var rectSize = Gameimage.rect.size;
+		Gsize = rectSize.x > rectSize.y ? rectSize.y : rectSize.x;
 		AD.ad.gam = this;
 		gameyd();
 	}
@@ -260,44 +260,44 @@ public class GameControl : MonoBehaviour {
 			float _sx;
 			// pailie is indexed from guan 10. The levels before that are level 0, which uses the
 			// fixed four-slot layout above.
-			string gg = ReadPuzzle.pailie[guan - 10];
+			string layout = ReadPuzzle.pailie[guan - 10];
 			if (level < 3) {
 				// Layout format is "count:skip,skip". count is the number of slot positions in the
 				// row, and the listed indices are gaps that get no slot. Slots are filled in
 				// order, skipping the gaps.
-				string[] arr = gg.Split(':');
-				int num = int.Parse(arr[0]);
-				List<string> lists = new List<string>(arr[1].Split(','));
+				string[] arr = layout.Split(':');
+				int count = int.Parse(arr[0]);
+				List<string> gaps = new List<string>(arr[1].Split(','));
 				// Left-most centre for count slots of width Vsize with a 0.1*Vsize gap between
 				// them, so the row is centred on x = 0.
-				_sx = -(num * (Vsize * 1.1f) - 0.1f * Vsize) / 2 + 0.5f * Vsize;
-				int LIk = 0;
-				for (int i = 0; i < num; i++) {
+				_sx = -(count * (Vsize * 1.1f) - 0.1f * Vsize) / 2 + 0.5f * Vsize;
+				int slot = 0;
+				for (int i = 0; i < count; i++) {
 
-					if (lists.Contains(i.ToString())) continue;
+					if (gaps.Contains(i.ToString())) continue;
 					_x = _sx + (i) * Vsize * 1.1f;
-					Valueobj[LIk].Rt.anchoredPosition = new Vector2(_x, 104.5f);
-					LIk++;
+					Valueobj[slot].Rt.anchoredPosition = new Vector2(_x, 104.5f);
+					slot++;
 				}
 
 			}
 			else if (level < 6) {
 				// The two-row and three-row layouts separate their rows with ';'. Each row uses
 				// the same "count:skips" form as the single-row layout.
-				string[] line = gg.Split(';');
+				string[] line = layout.Split(';');
 				int[] _yy = { 142, 67 };
-				int LIk = 0;
+				int slot = 0;
 				for (int n = 0; n < 2; n++) {
 					string[] arr = line[n].Split(':');
-					int num = int.Parse(arr[0]);
-					List<string> lists = new List<string>(arr[1].Split(','));
-					_sx = -(num * (Vsize * 1.1f) - 0.1f * Vsize) / 2 + 0.5f * Vsize;
-					for (int i = 0; i < num; i++) {
+					int count = int.Parse(arr[0]);
+					List<string> gaps = new List<string>(arr[1].Split(','));
+					_sx = -(count * (Vsize * 1.1f) - 0.1f * Vsize) / 2 + 0.5f * Vsize;
+					for (int i = 0; i < count; i++) {
 
-						if (lists.Contains(i.ToString())) continue;
+						if (gaps.Contains(i.ToString())) continue;
 						_x = _sx + (i) * Vsize * 1.1f;
-						Valueobj[LIk].Rt.anchoredPosition = new Vector2(_x, _yy[n]);
-						LIk++;
+						Valueobj[slot].Rt.anchoredPosition = new Vector2(_x, _yy[n]);
+						slot++;
 					}
 				}
 
@@ -306,22 +306,22 @@ public class GameControl : MonoBehaviour {
 
 			else {
 
-				string[] line = gg.Split(';');
+				string[] line = layout.Split(';');
 				int[] _yy = { 170, 120, 70 };
-				int LIk = 0;
+				int slot = 0;
 				for (int n = 0; n < 3; n++) {
 					string[] arr = line[n].Split(':');
-					int num = int.Parse(arr[0]);
-					List<string> lists = new List<string>(arr[1].Split(','));
+					int count = int.Parse(arr[0]);
+					List<string> gaps = new List<string>(arr[1].Split(','));
 					// The three-row layout uses a fixed 40-unit slot with a 4-unit gap instead of
 					// scaling with Vsize.
-					_sx = -(num * (44) - 4) / 2 + 20;
-					for (int i = 0; i < num; i++) {
+					_sx = -(count * (44) - 4) / 2 + 20;
+					for (int i = 0; i < count; i++) {
 
-						if (lists.Contains(i.ToString())) continue;
+						if (gaps.Contains(i.ToString())) continue;
 						_x = _sx + (i) * (44);
-						Valueobj[LIk].Rt.anchoredPosition = new Vector2(_x, _yy[n]);
-						LIk++;
+						Valueobj[slot].Rt.anchoredPosition = new Vector2(_x, _yy[n]);
+						slot++;
 
 					}
 				}
@@ -445,7 +445,7 @@ public class GameControl : MonoBehaviour {
 
 	void panduan() {
 		bool zq = false;
-		int num = 0;
+		int offset = 0;
 		for (int i = 0; i < word.Length; i++) {
 			string wc = word[i];
 			if (wc == Textstr) {
@@ -455,13 +455,13 @@ public class GameControl : MonoBehaviour {
 					if (wc == ReadPuzzle.choudic[guan]) {
 						chouflag = true;
 					}
-				zhengque(num);
+				zhengque(offset);
 				break;
 			} else {
 				// On level 0 every word starts at slot 0, so the offset is never accumulated
 				// there.
 				if (level != 0) {
-					num += wc.Length;
+					offset += wc.Length;
 				}
 			}
 		}
@@ -511,8 +511,7 @@ public class GameControl : MonoBehaviour {
 		// Levels that are already cleared show the full answer.
 		if (guan == PlayerPrefs.GetInt("finishnum")) {
 			if (PlayerPrefs.HasKey("levelbeif")) {
-				string a = PlayerPrefs.GetString("levelbeif");
-				string[] sd = a.Split(',');
+				string[] sd = PlayerPrefs.GetString("levelbeif").Split(',');
 				for (int i = 0; i < Valueobj.Length; i++) {
 					Valueobj[i].setvalue(sd[i]);
 					C_Value[i] = sd[i];
@@ -557,7 +556,7 @@ public class GameControl : MonoBehaviour {
 		}
 	}
 
-	private void zhengque(int num) {
+	private void zhengque(int offset) {
 		SSIndex++;
 		Ablock.m_sflag = true;
 		// The board takes no new path until zhengqxialuo has cleared this one.
@@ -570,10 +569,10 @@ public class GameControl : MonoBehaviour {
 			lunp.gameObject.SetActive(true);
 		}
 		for (int i = 0; i < Ablock.AblocKs.Count; i++) {
-			// num is the count of answer-slot letters before the matched word, so a word's letters
+			// offset is the count of answer-slot letters before the matched word, so a word's letters
 			// map to consecutive slots starting there. Example: with words "CAT,DOG" and "DOG"
-			// found, num is 3 and the letters fly to slots 3, 4 and 5.
-			Vector3 pos = Valueobj[num + i].Rt.position;
+			// found, offset is 3 and the letters fly to slots 3, 4 and 5.
+			Vector3 pos = Valueobj[offset + i].Rt.position;
 			Ablock Ab = Ablock.AblocKs[i];
 
 			Ab.SetImage(0);
@@ -586,7 +585,7 @@ public class GameControl : MonoBehaviour {
 			//kaip
 			Ab.kaisLiz();
 			ci.Add((int)(Ab.position.x + Ab.position.y * linex));
-			C_Value[num + i] = Ab.value.ToString();
+			C_Value[offset + i] = Ab.value.ToString();
 			// Raising Dropevent with the cleared tile's grid position lets every tile still
 			// subscribed work out how far it must fall. The tile then unsubscribes, so once every
 			// word is found Dropevent is null and SPaction treats the round as won.
@@ -606,10 +605,9 @@ public class GameControl : MonoBehaviour {
 		if (Ablock.Drops.Count > 0) {
 			for (int i = 0; i < Ablock.Drops.Count; i++) {
 				var A = Ablock.Drops[i];
-				int num = A.Dropnum;
 				// Each tile that has to fall moves down by Dropnum tile heights, where a tile
 				// height is size plus its 5% gap.
-				A.transform.DOLocalMoveY(-num * (1.05f * size), 0.5f).SetRelative();
+				A.transform.DOLocalMoveY(-A.Dropnum * (1.05f * size), 0.5f).SetRelative();
 				A.Dropend();
 			}
 			Ablock.Drops.Clear();
@@ -647,8 +645,7 @@ public class GameControl : MonoBehaviour {
 			// tishiflag is cleared again in KeyRest.
 			if (guan > 9) {
 				if (!tishiflag) {
-					bool ms = ist.panduan(ci);
-					if (!ms) {
+					if (!ist.panduan(ci)) {
 						cz.StartAct();
 						SingletonCrossSceneAutoCreate<FlurryAnalytics>.Instance.LogEventWithParameters("[Game]Stuck", flurrDic);
 						tishiflag = true;
@@ -701,19 +698,19 @@ public class GameControl : MonoBehaviour {
 		if (!initFinish) return;
 		PlaySound.Psound.playsound(0);
 		if (PlayerPrefs.GetInt("Totalcoin") > 0) {
-			int num = -1;
+			int slot = -1;
 			for (int i = 0; i < Anum; i++) {
 				// The hint goes to the first empty slot, in slot order.
 				if (C_Value[i] == " ") {
-					num = i;
+					slot = i;
 					break;
 				}
 			}
-			if (num != -1) {
+			if (slot != -1) {
 				if (PlayerPrefs.GetInt("Totalcoin") == 1 && PlayerPrefs.GetInt("Nohins") == 0) {
 					SingletonCrossSceneAutoCreate<FlurryAnalytics>.Instance.LogEventWithParameters("[Hint]firstZero", flurrDic);
 				}
-				StartCoroutine(hintmove(num));
+				StartCoroutine(hintmove(slot));
 			}
 		}
 		else {
@@ -723,8 +720,7 @@ public class GameControl : MonoBehaviour {
 	}
 	IEnumerator hintmove(int n) {
 		Valueobj[n].text.color = new Color(1f, 1f, 1f, 0f);
-		string str = string.Join(String.Empty, word);
-		char[] _ch = str.ToCharArray();
+		char[] _ch = string.Join(String.Empty, word).ToCharArray();
 		// Slot index n maps straight onto the joined words, which assumes the slots hold the words
 		// in order with no gaps.
 		C_Value[n] = _ch[n].ToString();
@@ -751,8 +747,7 @@ public class GameControl : MonoBehaviour {
 			}
 			Vector3 pos1 = Vector3.Lerp(hintMp, p, time);
 			Vector3 pos2 = Vector3.Lerp(p, Vp, time);
-			Vector3 pos = Vector3.Lerp(pos1, pos2, time);
-			hm.position = pos;
+			hm.position = Vector3.Lerp(pos1, pos2, time);
 			yield return null;
 			// The check comes after the yield, so the last frame still draws the marker at the
 			// slot before it is destroyed.
@@ -796,8 +791,7 @@ public class GameControl : MonoBehaviour {
 		// second.
 		int seed = DateTime.Now.Second * 1111;
 		Random.InitState(seed);
-		int n = Random.Range(0, ConArr.Length);
-		con.text = ConArr[n];
+		con.text = ConArr[Random.Range(0, ConArr.Length)];
 		con.transform.DOScale(new Vector3(1.1f, 1.1f, 1f), 0.2f);
 		yield return new WaitForSeconds(0.2f);
 		con.transform.DOScale(Vector3.one, 0.1f);
@@ -809,11 +803,11 @@ public class GameControl : MonoBehaviour {
 		//成功动画
 		int su = 20;
 		string sustr = "new2/shu";
-		int[] arr = new int[] { 2, 5, 10, 20, 35, 60, 100, 165, 270, 420, 640, 950, 1350, 1750, 2250, 2700, 3250, 3600, 10000 };
+		int[] thresholds = new int[] { 2, 5, 10, 20, 35, 60, 100, 165, 270, 420, 640, 950, 1350, 1750, 2250, 2700, 3250, 3600, 10000 };
 		// Finds the tree stage from the score: su is the index of the first threshold the score is
 		// still below, plus one. Scores of 10000 or more keep su at 20, the last stage.
 		for (int i = 0; i < 19; i++) {
-			if (fen < arr[i]) {
+			if (fen < thresholds[i]) {
 				su = i + 1;
 				// Stage sprites below 10 use a zero-padded name, for example "shu05", while higher
 				// stages use names like "shu12".
@@ -870,7 +864,7 @@ public class GameControl : MonoBehaviour {
 		yield return new WaitForSeconds(0.5f);
 		// Plays the grow-up animation when the points just added reached the current stage
 		// threshold.
-		if (su < 20 && fen >= arr[su - 1]) {
+		if (su < 20 && fen >= thresholds[su - 1]) {
 			SuccessLizi.SetActive(true);
 			TreeImage.DOFade(0f, 1f);
 			yield return new WaitForSeconds(1);
@@ -929,8 +923,7 @@ public class GameControl : MonoBehaviour {
 	void OnDestroy() {
 		//Cache the current level if the player hasn't finish the level
 		if (guan == PlayerPrefs.GetInt("finishnum") && !pagechage) {
-			string tmp = string.Join<string>(",", C_Value);
-			PlayerPrefs.SetString("levelbeif", tmp);
+			PlayerPrefs.SetString("levelbeif", string.Join<string>(",", C_Value));
 		}
 	}
 

@@ -56,8 +56,7 @@ public class Guanbtn : MonoBehaviour {
 					dangq=guanbtn[i].transform.Find("dangq");
 					StartCoroutine(dangqmove());
 					dangq.gameObject.SetActive(true);
-					Transform t=guanbtn[i].transform.Find("Text");
-					t.GetComponent<Text>().color=new Color(1,213f/255f,0,1);
+					guanbtn[i].transform.Find("Text").GetComponent<Text>().color=new Color(1,213f/255f,0,1);
 					// zhangk must already have a subscriber here, or it throws on null.
 					zhangk(n,true);
 					iszk=true;
@@ -107,8 +106,7 @@ public class Guanbtn : MonoBehaviour {
 	}
 
 	public void setposition(int length){
-		RectTransform bn = GetComponent<RectTransform> ();
-		Vector2 ps = bn.anchoredPosition;
+		Vector2 ps = GetComponent<RectTransform> ().anchoredPosition;
 		ps.y += length;
 		transform.DOLocalMoveY(ps.y,0.3f).SetEase(Ease.OutBack);
 	}

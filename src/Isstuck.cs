@@ -13,7 +13,7 @@ public class Isstuck {
 	private int linx;
 	private int liny;
 	private int level;
-	private bool flag;
+	private bool found;
 
 	public Isstuck(int n,int x,int y){
 		level = n;
@@ -57,11 +57,11 @@ public class Isstuck {
 			Value.Remove (li[i]);   //删除独空格
 		}
 		gxGame ();
-		flag = false;
+		found = false;
 		for (int i = 0; i < word.Length; i++) {
 			if (word [i] != string.Empty) {
 				getword (word [i]);
-				if (flag == true) {
+				if (found == true) {
 					return true;   //只要有一个能连通，则未断路
 				}
 			}
@@ -87,7 +87,7 @@ public class Isstuck {
 	//递归方法
 	private void getchar(int k,int n,char[] Cstr){
 		if ((n + 1) == Cstr.Length) {
-			flag =true;
+			found =true;
 			return;
 		}
 		// In column 0 only offsets 3-7 are tried, and in the last column only 0-4, so a path never

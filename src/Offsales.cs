@@ -25,18 +25,18 @@ public class Offsales : MonoBehaviour {
 		gameObject.SetActive (true);
 		// Range(1,5) returns 1-4, so num-1 indexes the 4 offer tiers.
 		num=UnityEngine.Random.Range(1,5);
-		string n1=jstr[num-1].ToString();
-		string n2=jlstr[num-1].ToString();
+		string price=jstr[num-1].ToString();
+		string oldPrice=jlstr[num-1].ToString();
 		// In the tier-1 offer, regions flagged isindia see fixed prices.
 		if(num==1&&ReadPuzzle.isindia){
-			n1="1.99";
-			n2="2.99";
+			price="1.99";
+			oldPrice="2.99";
 		}
 
 		hint.text="x "+hstr[num-1].ToString();
 		more.text=off[num-1];
-		MoneyNow.text=string.Format("Now Only  $<color=#FFFF33>{0}</color> !!",n1);
-		MoneyLast.text="$"+n2;
+		MoneyNow.text=string.Format("Now Only  $<color=#FFFF33>{0}</color> !!",price);
+		MoneyLast.text="$"+oldPrice;
 		StartCoroutine (ks ());
 	}
 
@@ -56,11 +56,11 @@ public class Offsales : MonoBehaviour {
 	//购买
 	public void buy(){
 		// Product IDs 6-9 match offer tiers 1-4.
-		int n=num+5;
+		int productId=num+5;
 		PlaySound.Psound.playsound (0);
 		// The coin amount is set before buying so the purchase handler can credit it.
 		UnityInAppsIntegration.Appcoin = hstr [num - 1];
-		UnityInAppsIntegration.THIS.BuyProductID(n);
+		UnityInAppsIntegration.THIS.BuyProductID(productId);
 		StartCoroutine (ator());
 	}
 

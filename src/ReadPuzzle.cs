@@ -20,19 +20,19 @@ public class ReadPuzzle : MonoBehaviour {
 	void Awake () {
 		// Every data file is split into non-empty lines, so blank and CRLF lines are ignored.
 		TextAsset resText =Resources.Load("puzzle") as TextAsset;
-		char[] s1={'\r','\n'};
-		levelword = resText.text.Split(s1,System.StringSplitOptions.RemoveEmptyEntries);
+		char[] newlines={'\r','\n'};
+		levelword = resText.text.Split(newlines,System.StringSplitOptions.RemoveEmptyEntries);
 
 		//主题读取
 		resText = Resources.Load("themes") as TextAsset;
-		themes = resText.text.Split(s1,System.StringSplitOptions.RemoveEmptyEntries);
+		themes = resText.text.Split(newlines,System.StringSplitOptions.RemoveEmptyEntries);
 
 		//排列形状读取
 		resText = Resources.Load("pailie") as TextAsset;
-		pailie = resText.text.Split(s1,System.StringSplitOptions.RemoveEmptyEntries);
+		pailie = resText.text.Split(newlines,System.StringSplitOptions.RemoveEmptyEntries);
 		//抽奖
 		resText = Resources.Load("chouj") as TextAsset;
-		string[] cs=resText.text.Split(s1,System.StringSplitOptions.RemoveEmptyEntries);
+		string[] cs=resText.text.Split(newlines,System.StringSplitOptions.RemoveEmptyEntries);
 		for (int i = 0; i < cs.Length; i++) {
 			// Each line is "level;word". A bad number throws from Parse; the map is static, so a
 			// second load sets the same levels again.

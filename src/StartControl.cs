@@ -14,20 +14,20 @@ public class StartControl : MonoBehaviour {
 	void Start () {
         DialogAnimationTool.zhepanl = zhengPanl;
         ShareClass.scen = "Home";
-        int number = PlayerPrefs.GetInt("fen");
-        fen.text = number.ToString();
-        string str = "new2/shu20";
-        int[] num = new int[] {2,5,10,20,35,60,100,165,270,420,640,950,1350,1750,2250,2700,3250,3600,10000};
+        int score = PlayerPrefs.GetInt("fen");
+        fen.text = score.ToString();
+        string path = "new2/shu20";
+        int[] thresholds = new int[] {2,5,10,20,35,60,100,165,270,420,640,950,1350,1750,2250,2700,3250,3600,10000};
         for (int i = 0; i < 19; i++)
         {
-            if (number<num[i])
+            if (score<thresholds[i])
             {
-                if(i<9) str = "new2/shu0" + (i +1);
-                else str="new2/shu"+(i+1);
+                if(i<9) path = "new2/shu0" + (i +1);
+                else path="new2/shu"+(i+1);
                     break;
             }
         }
-        shu.sprite = Resources.Load<Sprite>(str);
+        shu.sprite = Resources.Load<Sprite>(path);
 
         day.rewardf();
     }

@@ -271,8 +271,7 @@ public class Yindao : MonoBehaviour
 				}
 				Vector3 pos1 = Vector3.Lerp(hintmp, p, time);
 				Vector3 pos2 = Vector3.Lerp(p, vp, time);
-				Vector3 position = Vector3.Lerp(pos1, pos2, time);
-				hintM.position = position;
+				hintM.position = Vector3.Lerp(pos1, pos2, time);
 				yield return null;
 
 				// Checked after the yield so the final position is drawn one frame before the

@@ -70,34 +70,34 @@ public class choujiang : MonoBehaviour
 			}
 			else if (num == 0)
 			{
-				int num1 = PlayerPrefs.GetInt("choujiang");
-				if (num1 < 0)
+				int streak = PlayerPrefs.GetInt("choujiang");
+				if (streak < 0)
 				{
-					num1 = 1;
+					streak = 1;
 				}
 				else
 				{
-					num1 = 2;
+					streak = 2;
 				}
-				PlayerPrefs.SetInt("choujiang", num1);
+				PlayerPrefs.SetInt("choujiang", streak);
 			}
 			else
 			{
-				int num2 = PlayerPrefs.GetInt("choujiang");
-				if (num2 > 0)
+				int streak = PlayerPrefs.GetInt("choujiang");
+				if (streak > 0)
 				{
-					num2 = -2;
+					streak = -2;
 				}
-				else if (num2 < 0)
+				else if (streak < 0)
 				{
-					num2++;
+					streak++;
 				}
 				else
 				{
-					num2 = 1;
+					streak = 1;
 					num = 0;
 				}
-				PlayerPrefs.SetInt("choujiang", num2);
+				PlayerPrefs.SetInt("choujiang", streak);
 			}
 		}
 	}
