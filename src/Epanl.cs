@@ -106,9 +106,8 @@ public class Epanl : MonoBehaviour {
 		if(n==1)
 		{
 		   ystr=str;
-			int index=str.Length;
 			// Adds the entry after a delay that grows with word length: 5 letters gives 0.8 s.
-			float f=(0.3f+0.1f*index);
+			float f=(0.3f+0.1f*str.Length);
 			Invoke("yanchiset",f);
 			
 			EwF.Add(str);
@@ -192,9 +191,9 @@ public class Epanl : MonoBehaviour {
 		e.text.text = str;
 		int c = dangq.Count;
 		// Columns of five rows: the 7th entry (c=6) goes at (304, -300).
-		int o = c / 5;
-		int p = c % 5;
-		e.setposition(new Vector2(64+240*o,-220-80*p));
+		int col = c / 5;
+		int row = c % 5;
+		e.setposition(new Vector2(64+240*col,-220-80*row));
 		
 		dangq.Add(e);
 
@@ -212,12 +211,11 @@ public class Epanl : MonoBehaviour {
 	private Etextps Creat()
 	{
 		
-		Transform en = GameObject.Instantiate(Etextp) as Transform;
+		Transform en = Instantiate(Etextp);
 		en.SetParent(valuePanl);
 		
 		en.localScale = Vector2.one;
-		Etextps t = en.GetComponent<Etextps>();
-		return t;
+		return en.GetComponent<Etextps>();
 	}
 
 	public void clear()

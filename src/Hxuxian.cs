@@ -19,7 +19,7 @@ public class Hxuxian : MonoBehaviour {
         Vector2 f = mRec.anchoredPosition;
         Vector2 offest = s- f;
 
-        float angle = Mathf.Atan2(offest.y, offest.x) * 180 / 3.1415927f;
+        float angle = Mathf.Atan2(offest.y, offest.x) * 180 / Mathf.PI;
 
         float length = Mathf.Sqrt(offest.y * offest.y + offest.x * offest.x);
 

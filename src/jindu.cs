@@ -23,7 +23,7 @@ public class jindu : MonoBehaviour {
         yznum = suye.lznum;
         ynum = suye.lnum;
         sujdText.text =string.Format("{0}/{1}",ynum, yznum);
-        sujdimg.fillAmount = (float)ynum / (float)yznum;
+        sujdimg.fillAmount = (float)ynum / yznum;
         grop = transform.GetComponent<CanvasGroup>();
         gameObject.SetActive(false);
 	}
@@ -109,7 +109,7 @@ public class jindu : MonoBehaviour {
                 yznum = z;
                 ynum = 1;
             }
-            sujdimg.fillAmount = (float)ynum / (float)yznum;
+            sujdimg.fillAmount = (float)ynum / yznum;
             sujdText.text = string.Format("{0}/{1}", ynum, yznum);
             yield return new WaitForSeconds(0.1f);
         }

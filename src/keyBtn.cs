@@ -127,14 +127,14 @@ public class keyBtn : MonoBehaviour
             return;
         }
         PlaySound.Psound.playsound(1);
-        int num = keys.Count;
-        bool flag = false;
-        if (num > 1 && keys[num - 2] == this)
+        int count = keys.Count;
+        bool changed = false;
+        if (count > 1 && keys[count - 2] == this)
         {
-            keys[num - 1].transform.localScale = Vector3.one;
-            keys[num - 1].gaibianzt(0);
-            keys.RemoveAt(num - 1);
-            flag = true;
+            keys[count - 1].transform.localScale = Vector3.one;
+            keys[count - 1].gaibianzt(0);
+            keys.RemoveAt(count - 1);
+            changed = true;
         }
         else
         {
@@ -142,15 +142,15 @@ public class keyBtn : MonoBehaviour
             {
                 return;
             }
-            if (num==0)
+            if (count==0)
             {
                tishi.single.oncomplete();
             }
             keys.Add(this);
-            flag = true;
+            changed = true;
             gaibianzt(1);
         }
-        if (flag)
+        if (changed)
         {
             gam.xText.gengxingtext();
             line.change();

@@ -29,29 +29,29 @@ public class keyPosition
 			position.Clear ();
 		}
 
-		float bbb = 0f;
-		float rr = 2 * Mathf.PI / num;
+		float start = 0f;
+		float step = 2 * Mathf.PI / num;
 		// Even counts start a quarter turn back so two points lie on the horizontal axis.
 		if (num % 2 == 0)
 		{
-			bbb= -Mathf.PI/2;
+			start= -Mathf.PI/2;
 		}
 
-		Vector2 p1 = Vector2.zero;
+		Vector2 p = Vector2.zero;
 		float s, c;
 
 		for (int k = 0; k < num; k++)
 		{
-			float a = bbb + rr * k;
+			float a = start + step * k;
 			s=Mathf.Sin (a) * l;
 			c=Mathf.Cos (a) * l;
 
 
 			// Sin goes to x and cos to y, so with odd counts the first point is straight up.
-			p1.x=s;
-			p1.y=c;
+			p.x=s;
+			p.y=c;
 
-			position.Add (p1);
+			position.Add (p);
 		}
 		suiji ();
 	}
@@ -62,9 +62,9 @@ public class keyPosition
 		for (int k = vnum; k > 0; k--)
 		{
 			int an = Random.Range (0, k);
-			Vector2 num = position[an];
+			Vector2 p = position[an];
 			position.RemoveAt (an);
-			position.Add (num);
+			position.Add (p);
 
 		}
 	}

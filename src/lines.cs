@@ -39,11 +39,11 @@ public class lines : MonoBehaviour {
             // A single key has no pair yet, only the follow line.
             if (n < 2)
                 return;
-            sline i0 = getsline();
+            sline s = getsline();
             Vector2 pos = keyBtn.keys[n - 2].Rect.anchoredPosition;
-            i0.setPosition(pos, p);
+            s.setPosition(pos, p);
 
-            Nsl.Add(i0);
+            Nsl.Add(s);
         }
     }
 

@@ -83,7 +83,7 @@ public class scjinbi : MonoBehaviour {
     IEnumerator addactor(Transform parent, float time,int _num)
     {
         yield return new WaitForSeconds(time);
-        Transform tran = Instantiate(jibiArc) as Transform;
+        Transform tran = Instantiate(jibiArc);
         tran.SetParent(parent);
         tran.localScale = Vector3.one;
         tran.localPosition = Vector2.zero;

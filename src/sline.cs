@@ -19,7 +19,7 @@ public class sline : MonoBehaviour {
         mRec.anchoredPosition = s;
         // Atan2 gives radians, so multiplying by 180/pi gives degrees. For example, an offset of
         // (100,100) gives 45.
-        float angle = Mathf.Atan2(offest.y, offest.x) * 180 / 3.1415927f;
+        float angle = Mathf.Atan2(offest.y, offest.x) * 180 / Mathf.PI;
 
         float length = Mathf.Sqrt(offest.y * offest.y + offest.x * offest.x);
 

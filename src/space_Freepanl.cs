@@ -37,8 +37,8 @@ public class space_Freepanl : MonoBehaviour
         string[] pan = { "jili","rate","all"};
         int num = -1;
 
-        bool pan1 = true;
-        bool pan2 = true;
+        bool showJili = true;
+        bool showRate = true;
 
         int high = 810;
         // Players who have finished fewer than 60 levels never see the panel.
@@ -67,7 +67,7 @@ public class space_Freepanl : MonoBehaviour
                 else
                 {
                     // Dropping one offer shrinks the panel from 810 to 610 tall.
-                    pan2 = false;
+                    showRate = false;
                     high = 610;
                 }
 
@@ -80,7 +80,7 @@ public class space_Freepanl : MonoBehaviour
         }
         else
         {
-            pan2 = false;
+            showRate = false;
             high = 610;
         }
 
@@ -90,12 +90,12 @@ public class space_Freepanl : MonoBehaviour
             high = 610;
             AD.ad.cache();
 
-            pan1 = false;
+            showJili = false;
             num += 2;
         }
 
         // With neither offer available the panel is not shown.
-        if ((!pan1 && !pan2))
+        if ((!showJili && !showRate))
         {
             ShareClass.zhepanl.SetActive(false);
             return;
@@ -116,19 +116,19 @@ public class space_Freepanl : MonoBehaviour
         myf = obj.GetComponent<space_Freepanl>();
         AD.ad.spce_free = myf;
 
-        myf.jiliobj.gameObject.SetActive(pan1);
-        myf.rateobj.SetActive(pan2);
+        myf.jiliobj.gameObject.SetActive(showJili);
+        myf.rateobj.SetActive(showRate);
 
         Doaction(true);
 
-        if (pan1)
+        if (showJili)
         {
             myf.free();
         }
 
         Dictionary<string, string> dic = new Dictionary<string, string>();
 
-        dic.Add("Freepanlload", pan[!pan2 ? 0 : pan1 ? 2 : 1]);
+        dic.Add("Freepanlload", pan[!showRate ? 0 : showJili ? 2 : 1]);
 
         FlurryAnalytics.Instance.LogEventWithParameters("[Freepanl]", dic);
     }

@@ -116,7 +116,7 @@ public class space_Help : MonoBehaviour {
 
     IEnumerator Actor()
     {
-        int time;
+        int pos;
 
         // pan makes each step's trigger fire only once per tween; the thresholds sit just before
         // each target key position.
@@ -128,9 +128,9 @@ public class space_Help : MonoBehaviour {
             pan = true;
             shou.DOLocalMoveX(-150, 1).OnUpdate(() =>
             {
-                // time is reused here to hold an integer hand coordinate.
-                time = (int)shou.anchoredPosition.x;
-                if (time > -190 && pan)
+                // pos is reused here to hold an integer hand coordinate.
+                pos = (int)shou.anchoredPosition.x;
+                if (pos > -190 && pan)
                 {
                     pan = false;
                     Hbtn[0].set();
@@ -144,8 +144,8 @@ public class space_Help : MonoBehaviour {
             shou.DOLocalMoveX(150, 1)
                 .OnUpdate(() =>
                 {
-                    time = (int)shou.anchoredPosition.x;
-                    if (time > 110 && pan)
+                    pos = (int)shou.anchoredPosition.x;
+                    if (pos > 110 && pan)
                     {
                         pan = false;
                         Hbtn[1].set();
@@ -160,10 +160,10 @@ public class space_Help : MonoBehaviour {
             shou.DOLocalMove(new Vector3(0, 150), 1)
                 .OnUpdate(() =>
                 {
-                    time = (int)shou.anchoredPosition.y;
+                    pos = (int)shou.anchoredPosition.y;
                     // This step and the next never reset pan, so their trigger runs on every
                     // update past the threshold.
-                    if (time > 112 && pan)
+                    if (pos > 112 && pan)
                     {
                         Hbtn[2].set();
                         Hsx[1].set();
@@ -178,8 +178,8 @@ public class space_Help : MonoBehaviour {
             shou.DOLocalMoveY(-150, 0.5f)
                 .OnUpdate(() =>
                 {
-                    time = (int)shou.anchoredPosition.y;
-                    if (time < -110 && pan)
+                    pos = (int)shou.anchoredPosition.y;
+                    if (pos < -110 && pan)
                     {
                         Hbtn[3].set();
                         Hsx[2].set();

@@ -43,19 +43,19 @@ public class space_ReadPuzzle : MonoBehaviour {
 		
 		textAsset = Resources.Load ("extra words") as TextAsset;
 		text = textAsset.text;
-		string[] s = (text.Split (new char[]{'\r','\n'}, StringSplitOptions.RemoveEmptyEntries));
-		for (int i = 0; i < s.Length; i++) {
-			string[] dic = s [i].Split (new char[]{'-'});
+		string[] extraLines = (text.Split (new char[]{'\r','\n'}, StringSplitOptions.RemoveEmptyEntries));
+		for (int i = 0; i < extraLines.Length; i++) {
+			string[] parts = extraLines [i].Split (new char[]{'-'});
 			// Each line must contain '-'; the maps are static, so a second load sets the same keys again.
-			Dic [dic [0]] = dic [1];
+			Dic [parts [0]] = parts [1];
 		}
 
 		textAsset = Resources.Load ("Special words") as TextAsset;
 		text = textAsset.text;
-		string[] s1 = (text.Split (new char[]{'\r','\n'}, StringSplitOptions.RemoveEmptyEntries));
-		for (int i = 0; i < s1.Length; i++) {
-			string[] dic1 = s1 [i].Split (new char[]{'-'});
-			sDic [dic1 [0]] = dic1 [1];
+		string[] specialLines = (text.Split (new char[]{'\r','\n'}, StringSplitOptions.RemoveEmptyEntries));
+		for (int i = 0; i < specialLines.Length; i++) {
+			string[] parts = specialLines [i].Split (new char[]{'-'});
+			sDic [parts [0]] = parts [1];
 		}
 
 	}

@@ -13,7 +13,7 @@ public class space_shangc : MonoBehaviour {
     /// <summary>
     /// Coins granted per product index n; purchases use product id n + 10.
     /// </summary>
-    int[] coin = new int[7] { 1000, 250, 750, 1375, 3000, 6500, 18750 };
+    int[] coin = new int[] { 1000, 250, 750, 1375, 3000, 6500, 18750 };
 
     public space_Freepanl freep;
 

@@ -88,72 +88,72 @@ public class suye : MonoBehaviour {
 
     private static int Grow()
     {
-        int num1 = 1;
+        int stage = 1;
 
         if (num > 4799)
         {
-            num1 = 19;
+            stage = 19;
         }else if(num>4499)
         {
-            num1 = 18;
+            stage = 18;
         }else if(num>4199)
         {
-            num1 = 17;
+            stage = 17;
         }else if(num>3899)
         {
-            num1 = 16;
+            stage = 16;
         }else if(num>3509)
         {
-            num1 = 15;
+            stage = 15;
         }else if(num>3119)
         {
-            num1 = 14;
+            stage = 14;
         }else if(num>2759)
         {
-            num1 = 13;
+            stage = 13;
         }else if(num>2399)
         {
-            num1 = 12;
+            stage = 12;
         }else if(num>2039)
         {
-            num1 = 11;
+            stage = 11;
         }else if(num>1679)
         {
-            num1 = 10;
+            stage = 10;
         }else if(num>1319)
         {
-            num1 = 9;
+            stage = 9;
         }else if(num>959)
         {
-            num1 = 8;
+            stage = 8;
         }else if(num>569)
         {
-            num1 = 7;
+            stage = 7;
         }else if(num>239)
         {
-            num1 = 6;
+            stage = 6;
         }else if(num>89)
         {
-            num1 = 5;
+            stage = 5;
         }else if(num>29)
         {
-            num1 = 4;
+            stage = 4;
         }else if(num>7)
         {
-            num1 = 3;
+            stage = 3;
         }else if(num>1)
         {
-            num1 = 2;
+            stage = 2;
         }
-        return num1;
+        return stage;
     }
 
     public static bool Growchange()
     {
-        int Grownum1 = Grow();
-        if (Grownum1 != Grownum)
+        int stage = Grow();
+        if (stage != Grownum)
         {
-            Grownum = Grownum1;
+            Grownum = stage;
             return true;
         }
         
@@ -176,7 +176,7 @@ public class suye : MonoBehaviour {
     IEnumerator addactor(Transform parent, float time)
     {
         yield return new WaitForSeconds(time);
-        Transform tran = Instantiate(yeArc) as Transform;
+        Transform tran = Instantiate(yeArc);
         tran.SetParent(parent);
         tran.localScale = Vector3.one;
         tran.localPosition = Vector2.zero;

@@ -40,7 +40,7 @@ public class valueKeyarry : MonoBehaviour {
 
     public keyBtn Getkbtn()
     {
-        keyBtn vb;
+        keyBtn kb;
 
         if (keylist.Count == 0)
         {
@@ -48,16 +48,16 @@ public class valueKeyarry : MonoBehaviour {
             Transform obj = Instantiate(Keybtn);
             obj.SetParent(keyPanl);
             obj.localScale = Vector2.one;
-            vb = obj.GetComponent<keyBtn>();
+            kb = obj.GetComponent<keyBtn>();
         }
         else
         {
             // A reused key button is not reactivated here, unlike Getvbtn.
-            vb = keylist[0];
+            kb = keylist[0];
             
             keylist.RemoveAt(0);
         }
-        return vb;
+        return kb;
     }
 
     public void clearK(keyBtn k)

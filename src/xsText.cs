@@ -39,11 +39,11 @@ public class xsText : MonoBehaviour {
 
         // Each letter is 53 units wide; the backing adds 57 of padding, so 4 letters gives 212 and
         // 269.
-        int num = str.Length * 53;
+        int width = str.Length * 53;
 
-        trect.sizeDelta = new Vector2(num, 89);
+        trect.sizeDelta = new Vector2(width, 89);
 
-        rect.sizeDelta = new Vector2(57 + num, 100);
+        rect.sizeDelta = new Vector2(57 + width, 100);
 
     }
     public void cuowu()
@@ -66,25 +66,25 @@ public class xsText : MonoBehaviour {
     /// </summary>
     Text Get()
     {
-        Text text;
+        Text t;
 
         if (beiy.Count > 0)
         {
-            text = beiy[0];
-            text.gameObject.SetActive(true);
+            t = beiy[0];
+            t.gameObject.SetActive(true);
             beiy.RemoveAt(0);
         }
         else
         {
             Transform obj = Instantiate(textpre);
             obj.SetParent(Game);
-            text = obj.GetComponent<Text>();
+            t = obj.GetComponent<Text>();
         }
 
-        text.transform.position = rect.position;
-        text.transform.localScale = Vector2.one;
+        t.transform.position = rect.position;
+        t.transform.localScale = Vector2.one;
 
-        return text;
+        return t;
     }
 
     public void zhenque(List<Vector3> position, float vSize)
@@ -144,22 +144,22 @@ public class xsText : MonoBehaviour {
         // 4 letters.
         float twoPos = -(ln - 1) / 2.0f * 53;
 
-        Text text;
+        Text t;
         int first = 0;
         Vector3 pos;
         // On first use lp records the pooled letter's local position as the centre; Vector3.one
         // marks it unset.
         if (lp == Vector3.one)
         {
-            text = Get();
-            lp = text.transform.localPosition;
+            t = Get();
+            lp = t.transform.localPosition;
             pos = lp;
             pos.x += twoPos;
-            text.transform.localPosition = pos;
+            t.transform.localPosition = pos;
 
-            text.text = chars[0].ToString();
+            t.text = chars[0].ToString();
             first = 1;
-            now.Add(text);
+            now.Add(t);
         }
         else
         {
@@ -170,12 +170,12 @@ public class xsText : MonoBehaviour {
         for (int i = first; i < ln; i++)
         {
 
-            text = Get();
+            t = Get();
             pos.x += 53;
-            text.transform.localPosition = pos;
+            t.transform.localPosition = pos;
 
-            text.text = chars[i].ToString();
-            now.Add(text);
+            t.text = chars[i].ToString();
+            now.Add(t);
         }
 
         rect.gameObject.SetActive(false);
