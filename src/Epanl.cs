@@ -21,7 +21,7 @@ public class Epanl : MonoBehaviour {
 	/// <summary>
 	/// 标记是否开启
 	/// </summary>
-	bool flag=false;
+	bool open=false;
 
 	private List<Etextps> dangq=new List<Etextps>();
 
@@ -153,12 +153,12 @@ public class Epanl : MonoBehaviour {
 		         // Finishes any running scale tween so a rapid toggle starts from a settled state.
 		         valuePanl.DOComplete(false);
 		// A button press never closes an open panel; only outside clicks do.
-		if(btn &&flag)
+		if(btn &&open)
 		{
 			return;
 		}
 		
-		if (!flag) 
+		if (!open) 
 		{
 			this.gameObject.SetActive(true);
 			valuePanl.DOScale(Vector3.one,0.3f).SetEase(Ease.OutBack);
@@ -168,9 +168,9 @@ public class Epanl : MonoBehaviour {
 				this.gameObject.SetActive(false);
 			});
 		}
-		flag=!flag;
+		open=!open;
 
-		ShareClass.Epanlf=flag;
+		ShareClass.Epanlf=open;
 		
 	}
 	

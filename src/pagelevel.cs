@@ -31,31 +31,31 @@ public class pagelevel : MonoBehaviour
         title.text = pagestr[page];
         imtitle.sprite = Resources.Load<Sprite>("SPACE/Slect/gqtp" + (page + 1));
 
-        string A;
+        string limit;
         
         if (page < 2)
         {
-            A = "3 Letter Max";
+            limit = "3 Letter Max";
         }
         else if (page < 4)
         {
-            A = "4 Letter Max";
+            limit = "4 Letter Max";
         }
         else if (page < 12)
         {
-            A = "5 Letter Max";
+            limit = "5 Letter Max";
         }
         else if (page < 24)
         {
-            A = "6 Letter Max";
+            limit = "6 Letter Max";
         }
         else
         {
-            A = "7 Letter Max";
+            limit = "7 Letter Max";
         }
-        guige.text = A;        
+        guige.text = limit;        
 
-        bool flag = false;
+        bool unlocked = false;
         if (page == ShareClass.Pack)
         {
             kuang.sprite = k;
@@ -64,38 +64,38 @@ public class pagelevel : MonoBehaviour
             finishim.gameObject.SetActive(false);
             Tf.gameObject.SetActive(true);
             int nn = PlayerPrefs.GetInt("space_finishnum");            
-            int num, level;
+            int count, level;
             if (page < 2)
             {
-                num = 5;
+                count = 5;
                 level = page * 5;
             }
             else if (page == 2)
             {
-                num = 10;
+                count = 10;
                 level = 10;
             }
             else if (page == 3)
             {
-                num = 15;
+                count = 15;
                 level = 20;
             }
             else
             {
-                num = 20;
+                count = 20;
                 level = 35 + (page - 4) * 20;
             }
-            flag = true;
-            Tf.text = string.Format("<color=#ffd500>{0}</color>/{1}", nn - level, num);
+            unlocked = true;
+            Tf.text = string.Format("<color=#ffd500>{0}</color>/{1}", nn - level, count);
             transform.GetComponent<CanvasGroup>().alpha = 1;
         }
         if (page<ShareClass.Pack)
         {
             finishim.sprite = gou;
-            flag = true;
+            unlocked = true;
         }
         
-        if (flag)
+        if (unlocked)
         {
             CanvasGroup a = transform.GetComponent<CanvasGroup>();
             a.alpha = 1;

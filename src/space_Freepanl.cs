@@ -18,7 +18,7 @@ public class space_Freepanl : MonoBehaviour
     public Button jiliobj;
     public GameObject rateobj;
 
-    private Transform obj;
+    private Transform clone;
     private space_Freepanl myf;
     private string time;
 
@@ -106,14 +106,14 @@ public class space_Freepanl : MonoBehaviour
 
 
         // Clones this object; later calls must go through myf, the clone, not this template.
-        obj = Instantiate<Transform>(transform, ShareClass.zhepanl.transform, true);
+        clone = Instantiate<Transform>(transform, ShareClass.zhepanl.transform, true);
 
-        obj.localPosition = Vector3.zero;
+        clone.localPosition = Vector3.zero;
         // Starts at zero scale so Doaction(true) can pop it open.
-        obj.localScale = Vector3.zero;
-        obj.GetComponent<RectTransform>().sizeDelta = new Vector2(900, high);
+        clone.localScale = Vector3.zero;
+        clone.GetComponent<RectTransform>().sizeDelta = new Vector2(900, high);
 
-        myf = obj.GetComponent<space_Freepanl>();
+        myf = clone.GetComponent<space_Freepanl>();
         AD.ad.spce_free = myf;
 
         myf.jiliobj.gameObject.SetActive(showJili);
@@ -133,14 +133,14 @@ public class space_Freepanl : MonoBehaviour
         FlurryAnalytics.Instance.LogEventWithParameters("[Freepanl]", dic);
     }
     /// <summary>
-    /// Opening scales the clone held in obj; closing scales this instance, so backbtn must be
+    /// Opening scales the clone; closing scales this instance, so backbtn must be
     /// called on the clone.
     /// </summary>
     public void Doaction(bool n)
     {
         if (n)
         {
-            obj.DOScale(Vector3.one, 0.3f);
+            clone.DOScale(Vector3.one, 0.3f);
         }
         else
         {
