@@ -569,9 +569,9 @@ public class GameControl : MonoBehaviour {
 			lunp.gameObject.SetActive(true);
 		}
 		for (int i = 0; i < Ablock.AblocKs.Count; i++) {
-			// offset is the count of answer-slot letters before the matched word, so a word's letters
-			// map to consecutive slots starting there. Example: with words "CAT,DOG" and "DOG"
-			// found, offset is 3 and the letters fly to slots 3, 4 and 5.
+			// offset is the count of answer-slot letters before the matched word, so a word's
+			// letters map to consecutive slots starting there. Example: with words "CAT,DOG" and
+			// "DOG" found, offset is 3 and the letters fly to slots 3, 4 and 5.
 			Vector3 pos = Valueobj[offset + i].Rt.position;
 			Ablock Ab = Ablock.AblocKs[i];
 
